@@ -1,0 +1,77 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+namespace Activators {
+    /// <summary>
+    /// Keeps at most one entry active: leaving the old one fires onExitIndex, entering the new one
+    /// fires onEnterIndex; -1 closes everything.
+    /// </summary>
+    public class Act_Toggle : Activator {
+        
+        [System.Serializable]
+        public class ToggleIndex {
+        
+            public Activation onEnterIndex;
+            public Activation onExitIndex;
+	    }
+
+
+        public List<ToggleIndex> toggleIndexes;
+        public bool sameIndexCloses;
+
+        protected int activeIndex;
+        protected bool toggling;
+        protected int toggleCount;
+
+        void Awake() {
+            activeIndex = -1;
+        }
+
+        protected override void OnActivate(int activationIndex) {
+
+            // If you activate the same index and sameIndexCloses == true
+            // then the index goes to -1 and closes whatever is active
+            // It acts like a toggle
+            if(activeIndex == activationIndex && sameIndexCloses) {
+                // Selecting the active index again closes it.
+                activationIndex = -1;
+            }
+
+            // Ignored while a change is still running, when nothing changes, or when out of range.
+            if(!toggling && activeIndex != activationIndex && activationIndex >= -1 && activationIndex < toggleIndexes.Count) {
+                toggleCount = 0;
+
+                if(activeIndex >= 0 && activeIndex < toggleIndexes.Count) {
+                    toggleIndexes[activeIndex].onExitIndex.Activate(OnDoneToggling);
+                    toggleCount++;
+                }
+
+                if(activationIndex >= 0) {
+                    toggleIndexes[activationIndex].onEnterIndex.Activate(OnDoneToggling);
+                    toggleCount++;
+                }
+                activeIndex = activationIndex;
+                // OnDoneToggling counts the activations down and completes when all are done.
+                toggling = true;
+            }
+        }
+
+        /// <summary>
+        /// Called once per exit or enter activation; Complete only runs when the last one reports
+        /// back.
+        /// </summary>
+        public void OnDoneToggling(Activator activator) {
+
+            toggleCount--;
+            if(toggleCount == 0) {
+                Complete();
+            }
+        }
+
+        protected override void OnComplete() {
+            toggling = false;
+        }
+
+        protected override void OnCancel() { }
+    }
+}

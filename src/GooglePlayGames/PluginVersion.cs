@@ -1,0 +1,13 @@
+namespace GooglePlayGames
+{
+    /// <summary>
+    /// These are compile-time constants, so code built against them keeps the old values until it
+    /// is rebuilt.
+    /// </summary>
+    public class PluginVersion
+    {
+        public const int VersionInt = 2321;
+        public const string VersionString = "0.9.11";
+        public const long MinGmsCoreVersionCode = 6111000L;
+    }
+}

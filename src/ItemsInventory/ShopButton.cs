@@ -1,0 +1,76 @@
+using UnityEngine;
+using Buttons2D;
+
+namespace ItemsInventory {
+    public class ShopButton : Button2DR_Activator {
+        protected Sprite originalBaseSprite;
+
+        public Sprite boughtButtonSprite;
+
+        protected Inventory.ItemSlot shopSlot;
+        protected Inventory.ItemSlot playerSlot;
+
+        protected ItemShop shop;
+
+        protected int index;
+
+        public SpriteRenderer iconRenderer;
+
+        public SpriteText priceText;
+        public SpriteText shopAmountText; 
+        public SpriteText playerAmountText;
+
+        /// <summary>
+        /// Cleared on awake; nothing here sets it again.
+        /// </summary>
+        protected override void ButtonResponseAwake() {
+            base.ButtonResponseAwake();
+
+            originalBaseSprite = null;
+        }
+
+        public void InitShopButton(ItemShop shop, int index) {
+            this.shop = shop;
+            this.index = index;
+        }
+
+        /// <summary>
+        /// Only stores the slots for the hover handlers; no sprites or texts are redrawn here.
+        /// </summary>
+        public void UpdateButton(Inventory.ItemSlot shopSlot, Inventory.ItemSlot playerSlot) {
+            this.shopSlot = shopSlot;
+            this.playerSlot = playerSlot;
+        }
+
+        public void ShowButton() {
+            if(!gameObject.activeSelf)
+                gameObject.SetActive(true);
+        }
+
+        public void HideButton() {
+            gameObject.SetActive(false);
+        }
+
+        //button actions
+
+        public override void OnLeftClickUp() {
+            // Clicking buys the item at this button's slot index.
+            base.OnLeftClickUp();
+
+            //buy
+            shop.BuyItem(index);
+        }
+
+        /// <summary>
+        /// Hovering shows the description for the slot last passed to UpdateButton.
+        /// </summary>
+        public override void OnHover() {
+            shop.ShowDescription(shopSlot);
+        }
+
+        public override void OnHoverOff() {
+            shop.HideDescription(shopSlot);
+        }
+
+    }
+}
