@@ -75,7 +75,7 @@ public class TelroNorGame : MonoBehaviour {
 		get {
 			
 			/* Standalone */
-			if(GameUtility.GetPlatform() == PlatformType.Standalone)
+			if(GameUtility.GetPlatform() == PlatformType.PC)
 			{
 				if(IsExternalSite())
 				{
@@ -222,7 +222,7 @@ public class TelroNorGame : MonoBehaviour {
 	{
 		get {
 			/* Standalone */
-			if(GameUtility.GetPlatform() == PlatformType.Standalone)
+			if(GameUtility.GetPlatform() == PlatformType.PC)
 			{
 				if(IsExternalSite())
 				{
@@ -256,7 +256,7 @@ public class TelroNorGame : MonoBehaviour {
 	{
 		get {
 			/* Standalone */
-			if(GameUtility.GetPlatform() == PlatformType.Standalone)
+			if(GameUtility.GetPlatform() == PlatformType.PC)
 			{
 				if(IsExternalSite())
 				{

@@ -188,7 +188,7 @@ public class XonDiagonalMotion : XonEnemy
         if (!XonGame.game.AllowEnemyMotion())
             return;
 
-		if (direction != diagDirection.noDir)
+		if (direction != diagDirection.none)
 		{
 			float useSpeed = (speed * speedMultiplier) / diagonalStep; // since all diagonal movement is sqrt(1^2 + 1^2)
 			// A dead enemy still reaches the standstill branch, so it holds still without changing

@@ -37,7 +37,7 @@ public class XonPowerup : MonoBehaviour {
     void Update()
     {
         // Lifetime counts down only while the game is running and not paused.
-        if ((GameStuff.BaseGame.baseGame.status == GameStuff.GameStatus.inProgress) && (!GameStuff.BaseGame.baseGame.paused))
+        if ((GameStuff.BaseGame.baseGame.status == GameStatus.inProgress) && (!GameStuff.BaseGame.baseGame.paused))
         {
             lifeTimeRemaining -= Time.deltaTime;
 

@@ -47,7 +47,7 @@ namespace Activators
 
 namespace GameLevels
 {
-    public delegate void LevelButtonInitDelegate(int i, LevelButton button);
+    public delegate void LevelButtonInitDelegate(int i, Buttons2D.Button2DR_Level button);
 }
 
 //

@@ -132,7 +132,7 @@ namespace GameStuff
 					// The last level is unlocked but left uncompleted.
 					for (int i=0; i<manager.levelProxies.Count; i++)
 					{
-						GameLevels.LevelProxy proxy = manager.levelProxies[i];
+						GameLevels.Level proxy = manager.levelProxies[i];
 						proxy.unlocked = true;
 						if (i<manager.levelProxies.Count-1)
 						{
