@@ -294,8 +294,6 @@ public static class Scenes
 
         PlayButton("NewRun", 0, 1.5f, ScoreRunPlayButton.mode.startNewGame);
         PlayButton("Continue", 0, 0, ScoreRunPlayButton.mode.continueGame);
-        HighscoreSubmitButton submit = Button("SubmitScore", 0, -1.5f).gameObject.AddComponent<HighscoreSubmitButton>();
-        submit.leaderboard.id = "highscores";
         HighscoreUI highscore = Obj("Highscore", 3, 3).AddComponent<HighscoreUI>();
         highscore.highscoreText = Text("HighscoreText", 3, 3);
         highscore.gameModeHighscore = 0;
@@ -445,6 +443,11 @@ public static class Scenes
         endPopup.progressionIndexText = Text("EndLevel", 0, -3, popupObject.transform);
         endPopup.livesLostText = Text("EndLivesLost", 0, -4, popupObject.transform);
         endPopup.perfectionObject = Text("Perfect", 0, -5, popupObject.transform, "PERFECT").gameObject;
+        // Shown on a new high score, with the button that submits it.
+        endPopup.highScoreObject = Text("NewHighscore", 0, -6, popupObject.transform, "NEW HIGHSCORE").gameObject;
+        HighscoreSubmitButton submit = Button("SubmitScore", 0, -7, endPopup.highScoreObject.transform).gameObject.AddComponent<HighscoreSubmitButton>();
+        submit.leaderboard.id = "highscores";
+        endPopup.highScoreObject.SetActive(false);
         Act_Move popupMove = Mover(popupObject, 1000, 1000, centreX - 4, centreY + 4);
         game.responses.activateOnSetup = Activate(popupMove, 0);
         game.responses.activateOnVictory = Activate(popupMove, 1);
