@@ -54,9 +54,7 @@ namespace Buttons2D {
 
                     // Mobile mode
                     case PlatformType.Mobile:
-                        // On mobile this is the raw screen position, not a world point, unlike the
-                        // PC path.
-                        pointToCheck = (Vector3)button.touch.position;
+                        pointToCheck = Camera.main.ScreenToWorldPoint(button.touch.position);
                         break;
                 }
 

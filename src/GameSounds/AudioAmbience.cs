@@ -154,7 +154,7 @@ namespace GameSounds
 			}
 			
 			int pickIndex = Random.Range( 0, possibleOptions );
-			if (pickIndex == lastPlayed)
+			if (pickIndex >= lastPlayed && possibleOptions < rSounds.Count)
 			{
 				pickIndex++;
 			}
