@@ -186,8 +186,8 @@ public class SpriteText : MonoBehaviour {
 				if(pX > areaWidth && c != ' ') {
 					// Exceeded the horizontal area, create new line and start from the beginning.
 					NextLine();
-					// Wrapping past lineCount stops here without counting the character.
-					if(currentLine >= lineCount) { return; }
+					// Wrapping past lineCount drops the character: hidden and not counted.
+					if(currentLine >= lineCount) { c_spriteRenderer.enabled = false; return; }
 				}
 
 				// Update the character position
