@@ -40,6 +40,7 @@ public class XonPlayerVisuals : MitarixTileSnapVisuals {
 
         // Starts with the right-facing frames so a sprite is set before any movement.
         animator.frames = rightAnimation;
+        lastSuperWarning = rightSuperWarning;
     }
 
     /// <summary>

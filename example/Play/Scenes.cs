@@ -266,10 +266,11 @@ public static class Scenes
 
         GameObject meta = Obj("MetaGame", 0, 0);
         GameMode_Mitarix mode = meta.AddComponent<GameMode_Mitarix>();
-        mode.startingModeScene = "Level";
+        // The mode's scene is this menu: the mode starts here and stays current in it (so that the
+        // completion UI can announce a finished campaign), and a run's quit or end comes back here.
+        mode.startingModeScene = "Menu";
         mode.keepPlaythroughActive = true;
         mode.savePlaythrough = true;
-        mode.playthroughIsGameMode = true;
         mode.persistanceKey = "run";
         mode.firstLevelAchievement.id = "first_level";
         mode.firstGoldAchievement.id = "first_gold";
@@ -294,6 +295,8 @@ public static class Scenes
 
         PlayButton("NewRun", 0, 1.5f, ScoreRunPlayButton.mode.startNewGame);
         PlayButton("Continue", 0, 0, ScoreRunPlayButton.mode.continueGame);
+        HighscoreSubmitButton submit = Button("SubmitScore", 0, -1.5f).gameObject.AddComponent<HighscoreSubmitButton>();
+        submit.leaderboard.id = "highscores";
         HighscoreUI highscore = Obj("Highscore", 3, 3).AddComponent<HighscoreUI>();
         highscore.highscoreText = Text("HighscoreText", 3, 3);
         highscore.gameModeHighscore = 0;
@@ -310,12 +313,13 @@ public static class Scenes
         progress.completedColor = new Color(0, 1, 0);
         progress.goldColor = new Color(1, 0.8f, 0);
 
-        GameObject completion = Obj("Completion", 0, 0);
-        MitarixGameCompletionUI completionUI = completion.AddComponent<MitarixGameCompletionUI>();
-        SpriteText completed = Text("Completed", 0, 100, null, "GAME COMPLETED");
-        SpriteText gold = Text("GoldCompleted", 0, 100, null, "ALL GOLD");
-        completionUI.onAnnounceCompletion = Activate(Mover(completed.gameObject, 0, 100, 0, 3), 1);
-        completionUI.onAnnounceGoldCompletion = Activate(Mover(gold.gameObject, 0, 100, 0, 3), 1);
+        // The texts' moves come first: each goes to its first point in its Start, before the UI's
+        // Start moves the announced one on.
+        Act_Move completed = Mover(Text("Completed", 0, 100, null, "GAME COMPLETED").gameObject, 0, 100, 0, 3);
+        Act_Move gold = Mover(Text("GoldCompleted", 0, 100, null, "ALL GOLD").gameObject, 0, 100, 0, 3);
+        MitarixGameCompletionUI completionUI = Obj("Completion", 0, 0).AddComponent<MitarixGameCompletionUI>();
+        completionUI.onAnnounceCompletion = Activate(completed, 1);
+        completionUI.onAnnounceGoldCompletion = Activate(gold, 1);
         completionUI.completionScoreTexts.Add(Text("CompletionScore", 0, 100, completed.transform));
     }
 
@@ -443,11 +447,7 @@ public static class Scenes
         endPopup.progressionIndexText = Text("EndLevel", 0, -3, popupObject.transform);
         endPopup.livesLostText = Text("EndLivesLost", 0, -4, popupObject.transform);
         endPopup.perfectionObject = Text("Perfect", 0, -5, popupObject.transform, "PERFECT").gameObject;
-        // Shown on a new high score, with the button that submits it.
         endPopup.highScoreObject = Text("NewHighscore", 0, -6, popupObject.transform, "NEW HIGHSCORE").gameObject;
-        HighscoreSubmitButton submit = Button("SubmitScore", 0, -7, endPopup.highScoreObject.transform).gameObject.AddComponent<HighscoreSubmitButton>();
-        submit.leaderboard.id = "highscores";
-        endPopup.highScoreObject.SetActive(false);
         Act_Move popupMove = Mover(popupObject, 1000, 1000, centreX - 4, centreY + 4);
         game.responses.activateOnSetup = Activate(popupMove, 0);
         game.responses.activateOnVictory = Activate(popupMove, 1);

@@ -67,7 +67,7 @@ namespace TiledGame
 
         /// <summary>
         /// Replaces the spot's tile with a new instance of tilePrefab at the spot, parented under the
-        /// field, then redraws and fires the field's onTileChange.
+        /// field, then redraws and has the field fire onTileChange.
         /// </summary>
         public void SetTile(BaseTile tilePrefab)
         {
@@ -82,7 +82,7 @@ namespace TiledGame
         }
 
         /// <summary>
-        /// Destroys the tile and leaves the spot empty, then redraws and fires the field's onTileChange.
+        /// Destroys the tile and leaves the spot empty, then redraws and has the field fire onTileChange.
         /// </summary>
         public void RemoveTile()
         {
@@ -118,8 +118,7 @@ namespace TiledGame
                     adj.occupiedBy.UpdateVisuals();
             }
 
-            if (field.onTileChange != null)
-                field.onTileChange();
+            field.tilesChanged = true;
         }
     }
 }

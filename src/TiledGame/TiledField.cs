@@ -15,31 +15,39 @@ namespace TiledGame
         public GeneratorData standardData;
 
         /// <summary>
-        /// Fired after every tile set or removed, during generation too.
+        /// Fired once in the Update after tiles were set or removed, during generation too: a whole
+        /// line and its room fills count and score before XonGame can call the round won.
         /// </summary>
         public BaseDelegate onTileChange;
+
+        [HideInInspector]
+        public bool tilesChanged;
 
         protected TileSpot[,] spots;
 
         /// <summary>
-        /// Places standardData.borderTile on the outer ring and standardData.openTile inside. The spots
-        /// are made on the first call; later calls (a restart) replace the tiles in the same spots.
+        /// The spots are made on waking, so they are there before the first generation: a gold level
+        /// places its power-up while the round sets up, before the field is generated.
+        /// </summary>
+        void Awake()
+        {
+            spots = new TileSpot[width, height];
+
+            for (int x = 0; x < width; x++)
+            {
+                for (int y = 0; y < height; y++)
+                {
+                    spots[x, y] = new TileSpot(this, x, y);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Places standardData.borderTile on the outer ring and standardData.openTile inside. Later
+        /// calls (a restart) replace the tiles in the same spots.
         /// </summary>
         public void GenerateField()
         {
-            if (spots == null)
-            {
-                spots = new TileSpot[width, height];
-
-                for (int x = 0; x < width; x++)
-                {
-                    for (int y = 0; y < height; y++)
-                    {
-                        spots[x, y] = new TileSpot(this, x, y);
-                    }
-                }
-            }
-
             for (int x = 0; x < width; x++)
             {
                 for (int y = 0; y < height; y++)
@@ -48,6 +56,17 @@ namespace TiledGame
 
                     spots[x, y].SetTile(edge ? standardData.borderTile : standardData.openTile);
                 }
+            }
+        }
+
+        void Update()
+        {
+            if (tilesChanged)
+            {
+                tilesChanged = false;
+
+                if (onTileChange != null)
+                    onTileChange();
             }
         }
 

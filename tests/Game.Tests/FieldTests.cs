@@ -1,0 +1,225 @@
+using GameStuff;
+using TiledGame;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 2-6: the field and the round, drawing and filling, the win percentage, the enemies, death
+/// and lives; then the line's destruction cascade. The player starts on the border corner (0,0).
+/// </summary>
+public class FieldTests : HostTest
+{
+    [Fact]
+    public void TheFieldGeneratesAndTheRoundStartsOnAKeyAfterTheDelay()
+    {
+        Scenes.Register();
+        Host.LoadLevel("Menu");
+        Host.Frames(2);
+        Player.Click("NewRun");
+        PressSpace();
+        Assert.Equal(GameStatus.pre, XonGame.game.status);
+        Assert.Contains("PRESS SPACE", Player.Show());
+
+        Host.Frames(30);
+        PressSpace();
+        Assert.Equal(GameStatus.inProgress, XonGame.game.status);
+        Assert.DoesNotContain("PRESS SPACE", Player.Show());
+        Assert.Equal(64, XonGame.field.TileTypeCount(Scenes.borderTile));
+        Assert.Equal(216, XonGame.field.TileTypeCount(Scenes.openTile));
+        Assert.Null(XonGame.field.GetTile(20, 0));
+        Assert.Equal(2, XonGame.enemySpawner.enemies.Count);
+        Assert.Contains("PercentText: 0/80%", Player.Show());
+    }
+
+    [Fact]
+    public void ALineAcrossTheFieldFillsThePocketWithoutAnEnemyAndScoresIt()
+    {
+        StartRound();
+        ParkEnemies(10, -6);
+        XonGame.game.scoreMultiplier = 2;
+
+        Go(KeyCode.RightArrow, 3, 0);
+        Go(KeyCode.DownArrow, 3, 13);
+        Host.Frames(10);
+
+        // The 2x12 pocket on the left and the line fill; the enemies' pocket stays open.
+        Assert.Equal(36, XonGame.field.TileTypeCount(Scenes.fillTile));
+        Assert.Equal(180, XonGame.field.TileTypeCount(Scenes.openTile));
+        Assert.Equal(Scenes.fillTile, XonGame.field.GetTile(1, 12).occupiedBy.original);
+        Assert.Equal(Scenes.openTile, XonGame.field.GetTile(4, 1).occupiedBy.original);
+        // 10 * 24 * 1.1^(sqrt 24 - 1) = 348, doubled by the multiplier.
+        Assert.Equal(696, XonGame.game.score);
+        Assert.Contains("Score: 696", Player.Show());
+        Assert.Contains("PercentText: 16/80%", Player.Show());
+        Assert.Equal(new Vector3(3, -13, 0), XonGame.player.transform.position);
+    }
+
+    [Fact]
+    public void FillingAboveTheWinPercentageWinsTheLevel()
+    {
+        StartRound();
+        ParkEnemies(18, -6);
+
+        Go(KeyCode.RightArrow, 16, 0);
+        Go(KeyCode.DownArrow, 16, 13);
+        Host.Frames(10);
+
+        // 192 of the 216 inner tiles: 88%, above 80%; the winning fill still scores its 180 tiles.
+        Assert.Equal(GameStatus.victory, XonGame.game.status);
+        Assert.Contains("PercentText: 88/80%", Player.Show());
+        Assert.Equal(5877, XonGame.game.score);
+    }
+
+    [Fact]
+    public void TheBouncerTurnsAtWallsAndTheWallHuggerFollowsThem()
+    {
+        StartRound();
+        XonEnemy bouncer = XonGame.enemySpawner.enemies[0];
+        XonEnemy hugger = XonGame.enemySpawner.enemies[1];
+        float minX = 99, maxX = -99, minY = 99, maxY = -99;
+        Vector3 huggerStart = hugger.transform.position;
+        bool huggerOffWall = false;
+        for (int i = 0; i < 300; i++)
+        {
+            Host.Frame();
+            Vector3 b = bouncer.transform.position;
+            minX = Mathf.Min(minX, b.x);
+            maxX = Mathf.Max(maxX, b.x);
+            minY = Mathf.Min(minY, b.y);
+            maxY = Mathf.Max(maxY, b.y);
+            // Along the inner side of the border ring: half a tile off the wall's centres.
+            Vector3 h = hugger.transform.position;
+            if (!(Near(h.x, 0.5f) || Near(h.x, 18.5f) || Near(h.y, -0.5f) || Near(h.y, -12.5f)))
+                huggerOffWall = true;
+        }
+        // At 4 tiles/s near a diagonal it goes some 17 tiles up or down in 6 s, more than the field's
+        // height, so it has turned at walls; its 0.4 radius turns it 0.9 from a border tile's centre.
+        Assert.True(maxX - minX > 10 && maxY - minY > 6);
+        Assert.True(minX >= 0.9f && maxX <= 18.1f && minY >= -12.1f && maxY <= -0.9f);
+        Assert.False(bouncer.dead);
+        Assert.False(huggerOffWall);
+        Assert.False(hugger.dead);
+        // 300 frames at 3 tiles/s go round a corner of the 18x12 ring.
+        Vector3 moved = hugger.transform.position - huggerStart;
+        Assert.True(Mathf.Abs(moved.x) > 1 && Mathf.Abs(moved.y) > 1);
+    }
+
+    [Fact]
+    public void ThePlayerDiesOnAnEnemysTouchAndOnCrossingTheLineAndRespawnsWithALifeLess()
+    {
+        StartRound();
+        ParkEnemies(3, -4);
+
+        // Walking down into the parked bouncer: the touch kills; the line drawn so far goes.
+        Go(KeyCode.RightArrow, 3, 0);
+        Go(KeyCode.DownArrow, 3, 13);
+        Assert.True(XonGame.player.isDead);
+        Assert.True(XonGame.player.transform.position.y > -3.5f);
+        Assert.Null(XonGame.field.GetTile(3, 1).occupiedBy);
+        // The death animation (6 frames at 10 a second) plays before the life is taken.
+        Host.Frames(20);
+        Assert.True(XonGame.player.isDead);
+        Assert.Contains("LivesText: 3", Player.Show());
+        Host.Frames(20);
+        Assert.False(XonGame.player.isDead);
+        Assert.Equal(Vector3.zero, XonGame.player.transform.position);
+        Assert.Contains("LivesText: 2", Player.Show());
+
+        // Round a loop that enters its own line at (4,2).
+        Go(KeyCode.RightArrow, 4, 0);
+        Go(KeyCode.DownArrow, 4, 3);
+        Go(KeyCode.RightArrow, 6, 3);
+        Go(KeyCode.UpArrow, 6, 2);
+        Go(KeyCode.LeftArrow, 4, 2);
+        Assert.True(XonGame.player.isDead);
+        Host.Frames(50);
+        Assert.Null(XonGame.field.GetTile(4, 1).occupiedBy);
+        Assert.Equal(Vector3.zero, XonGame.player.transform.position);
+        Assert.Contains("LivesText: 1", Player.Show());
+        Assert.Equal(GameStatus.inProgress, XonGame.game.status);
+    }
+
+    [Fact]
+    public void AnEnemyHittingTheLineSendsTheCascadeBothWaysAndItKillsThePlayer()
+    {
+        StartRound();
+        ParkEnemies(18, -6);
+
+        Go(KeyCode.RightArrow, 3, 0);
+        Go(KeyCode.DownArrow, 3, 8);
+        // The line's middle tile is hit as the player goes on down.
+        XonGame.enemySpawner.enemies[0].transform.position = new Vector3(3, -5, 0);
+        Host.Frames(4);
+        Assert.Equal("LineBroken", LineSprite(3, 5));
+        Assert.Equal("LineTile", LineSprite(3, 3));
+        Host.Frames(4);
+        Assert.Equal("LineBroken", LineSprite(3, 4));
+        Assert.Equal("LineBroken", LineSprite(3, 6));
+        Assert.False(XonGame.player.isDead);
+
+        Host.Frames(20);
+        Assert.True(XonGame.player.isDead);
+        Assert.True(XonGame.player.transform.position.y < -8);
+        Assert.Equal(216, XonGame.field.TileTypeCount(Scenes.openTile) + EmptySpots());
+    }
+
+    static string LineSprite(int x, int y)
+    {
+        return XonGame.field.GetTile(x, y).occupiedBy.GetComponent<SpriteRenderer>().sprite.name;
+    }
+
+    static int EmptySpots()
+    {
+        int empty = 0;
+        for (int x = 0; x < XonGame.field.width; x++)
+            for (int y = 0; y < XonGame.field.height; y++)
+                if (XonGame.field.GetTile(x, y).occupiedBy == null)
+                    empty++;
+        return empty;
+    }
+
+    static bool Near(float a, float b)
+    {
+        return Mathf.Abs(a - b) < 0.01f;
+    }
+
+    static void PressSpace()
+    {
+        Host.SetKey(KeyCode.Space, true);
+        Host.Frame();
+        Host.SetKey(KeyCode.Space, false);
+        Host.Frame();
+    }
+
+    static void StartRound()
+    {
+        Scenes.Register();
+        Host.LoadLevel("Menu");
+        Host.Frames(2);
+        Player.Click("NewRun");
+        Host.Frames(30);
+        PressSpace();
+    }
+
+    /// <summary>Stops the enemies where they are (as on a won round), the bouncer at (x, y).</summary>
+    static void ParkEnemies(float x, float y)
+    {
+        XonGame.motionMaster.SlowDownEnemies(-1, 0);
+        XonGame.enemySpawner.enemies[0].transform.position = new Vector3(x, y, 0);
+        XonGame.enemySpawner.enemies[1].transform.position = new Vector3(18.5f, -10, 0);
+    }
+
+    /// <summary>Holds the arrow key until the player heads for spot (x, y), at most 200 frames.</summary>
+    static void Go(KeyCode key, int x, int y)
+    {
+        Host.SetKey(key, true);
+        for (int i = 0; i < 200 && !XonGame.player.isDead; i++)
+        {
+            TileSpot target = XonGame.player.motion.targetSpot;
+            if (target != null && target.iX == x && target.iY == y)
+                break;
+            Host.Frame();
+        }
+        Host.SetKey(key, false);
+    }
+}

@@ -1,0 +1,85 @@
+using Buttons2D;
+using GameStuff;
+using TiledGame;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 14: achievements reported on a won level, and the high score submitted to the leaderboard.</summary>
+public class LeaderboardTests : HostTest
+{
+    [Fact]
+    public void AFullyFilledFirstLevelUnlocksAchievementsAndTheNewHighScoreIsSubmittedOnce()
+    {
+        Scenes.Register();
+        Host.LoadLevel("Menu");
+        Host.Frames(2);
+        Player.Click("NewRun");
+        Host.Frames(30);
+        Host.SetKey(KeyCode.Space, true);
+        Host.Frame();
+        Host.SetKey(KeyCode.Space, false);
+        Host.Frame();
+        // Without enemies one line closes both sides of the field.
+        foreach (XonEnemy enemy in XonGame.enemySpawner.enemies)
+            Object.Destroy(enemy.gameObject);
+        XonGame.enemySpawner.enemies.Clear();
+        Go(KeyCode.RightArrow, 3, 0);
+        Go(KeyCode.DownArrow, 3, 13);
+        Host.Frames(10);
+
+        Assert.Equal(GameStatus.victory, XonGame.game.status);
+        Assert.Equal(100.0, Social.achievements["first_level"]);
+        Assert.Equal(100.0, Social.achievements["total_filling"]);
+        Assert.False(Social.achievements.ContainsKey("completion"));
+        int score = XonGame.game.score;
+        Assert.Contains("NewHighscore: NEW HIGHSCORE", Player.Show());
+        Player.Click("Quit");
+        Host.Frame();
+        Button2D submit = Host.Find("SubmitScore").GetComponent<Button2D>();
+        Assert.False(submit.locked);
+
+        Player.Click("SubmitScore");
+        Player.Click("SubmitScore");
+        Assert.Equal(new long[] { score }, Social.scores["highscores"].ToArray());
+        Assert.Contains("signed in", Host.actions);
+        Assert.Contains("leaderboard highscores: " + score, Host.actions);
+        Assert.Equal(score, PlayerPrefs.GetInt("lastHighScore"));
+        Assert.True(submit.locked);
+    }
+
+    [Fact]
+    public void OnMobileTheSubmitButtonIsLockedWhileOffline()
+    {
+        // A saved run's high score, not yet submitted.
+        PlayerPrefs.SetInt("runLi", 0);
+        PlayerPrefs.SetInt("runHs", 500);
+        Application.platform = RuntimePlatform.Android;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Scenes.Register();
+        Host.LoadLevel("Menu");
+        Host.Frames(2);
+        Assert.Equal(500, BaseMetaGame.GetHighScore());
+        Assert.True(Host.Find("SubmitScore").GetComponent<Button2D>().locked);
+
+        // Rechecked every 3 seconds.
+        Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+        Host.Frames(140);
+        Assert.True(Host.Find("SubmitScore").GetComponent<Button2D>().locked);
+        Host.Frames(20);
+        Assert.False(Host.Find("SubmitScore").GetComponent<Button2D>().locked);
+    }
+
+    /// <summary>Holds the arrow key until the player heads for spot (x, y), at most 200 frames.</summary>
+    static void Go(KeyCode key, int x, int y)
+    {
+        Host.SetKey(key, true);
+        for (int i = 0; i < 200 && !XonGame.player.isDead; i++)
+        {
+            TileSpot target = XonGame.player.motion.targetSpot;
+            if (target != null && target.iX == x && target.iY == y)
+                break;
+            Host.Frame();
+        }
+        Host.SetKey(key, false);
+    }
+}
