@@ -42,7 +42,7 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
                 return false;
             if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
                 return false;
