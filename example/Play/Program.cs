@@ -20,7 +20,8 @@ public static class Program
         }
         Scenes.Register();
         Host.LoadLevel("Menu");
-        Host.Frame();
+        // The first frame starts the run's game mode, whose scene is the menu: it loads once more.
+        Host.Frames(2);
 
         string line;
         while (!Host.quitRequested && (line = Console.ReadLine()) != null)

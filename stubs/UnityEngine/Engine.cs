@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly List<Collider2D> colliders = new List<Collider2D>();
         static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-        static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
         static HashSet<long> touching = new HashSet<long>();
         internal static int prefabDepth;
         static bool building;
@@ -82,7 +82,7 @@ namespace UnityEngine
 
         internal static MethodInfo Message(Type type, string name, int parameters)
         {
-            string key = type.FullName + ":" + name + ":" + parameters;
+            (Type, string, int) key = (type, name, parameters);
             MethodInfo found;
             if (messages.TryGetValue(key, out found))
                 return found;

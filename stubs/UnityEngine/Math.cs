@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public static Vector2 zero { get { return new Vector2(0, 0); } }
 
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
@@ -67,7 +65,7 @@ namespace UnityEngine
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static float Dot(Vector3 lhs, Vector3 rhs) { return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z; }
-        public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+        internal static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
         internal static Vector3 Inverse(Vector3 v)
         {
@@ -124,7 +122,7 @@ namespace UnityEngine
             return Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
         }
 
-        public static Quaternion Euler(Vector3 euler)
+        internal static Quaternion Euler(Vector3 euler)
         {
             return Euler(euler.x, euler.y, euler.z);
         }
@@ -162,7 +160,7 @@ namespace UnityEngine
             return d < 0 ? d + 360f : d;
         }
 
-        public static Quaternion Inverse(Quaternion q)
+        internal static Quaternion Inverse(Quaternion q)
         {
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }
@@ -213,7 +211,7 @@ namespace UnityEngine
         {
         }
 
-        public static Color white { get { return new Color(1, 1, 1, 1); } }
+        internal static Color white { get { return new Color(1, 1, 1, 1); } }
 
         public override string ToString()
         {

@@ -60,11 +60,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
         public static Object Instantiate(Object original)
         {
             return Engine.Instantiate(original, null, null);

@@ -14,9 +14,9 @@ namespace UnityEngine
             return Overlaps(point, 0);
         }
 
-        internal Vector2 WorldCentre(Vector2 offset)
+        internal Vector2 WorldCentre()
         {
-            return transform.TransformPoint(offset);
+            return transform.position;
         }
 
         /// <summary>Whether a circle of the given world radius around point touches the shape.</summary>
@@ -29,10 +29,10 @@ namespace UnityEngine
         {
             CircleCollider2D circle = other as CircleCollider2D;
             if (circle != null)
-                return Overlaps(circle.WorldCentre(circle.center), circle.WorldRadius());
+                return Overlaps(circle.WorldCentre(), circle.WorldRadius());
             circle = this as CircleCollider2D;
             if (circle != null)
-                return other.Overlaps(circle.WorldCentre(circle.center), circle.WorldRadius());
+                return other.Overlaps(circle.WorldCentre(), circle.WorldRadius());
             Vector2 min, max, otherMin, otherMax;
             ((BoxCollider2D)this).WorldBox(out min, out max);
             ((BoxCollider2D)other).WorldBox(out otherMin, out otherMax);
@@ -43,11 +43,10 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 center;
 
         internal void WorldBox(out Vector2 min, out Vector2 max)
         {
-            Vector2 c = WorldCentre(center);
+            Vector2 c = WorldCentre();
             Vector3 scale = transform.lossyScale;
             float halfX = Mathf.Abs(size.x * scale.x) / 2, halfY = Mathf.Abs(size.y * scale.y) / 2;
             min = new Vector2(c.x - halfX, c.y - halfY);
@@ -67,7 +66,6 @@ namespace UnityEngine
     public class CircleCollider2D : Collider2D
     {
         public float radius = 0.5f;
-        public Vector2 center;
 
         internal float WorldRadius()
         {
@@ -77,7 +75,7 @@ namespace UnityEngine
 
         internal override bool Overlaps(Vector2 point, float otherRadius)
         {
-            Vector2 d = point - WorldCentre(center);
+            Vector2 d = point - WorldCentre();
             float reach = WorldRadius() + otherRadius;
             return d.x * d.x + d.y * d.y <= reach * reach;
         }

@@ -13,8 +13,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
-        public Vector3 localScale { get { return localScl; } set { localScl = value; } }
+                public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
         public Vector3 localEulerAngles
         {
@@ -40,7 +39,7 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
         }
@@ -79,7 +78,7 @@ namespace UnityEngine
             parentTransform = null;
         }
 
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+        internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         public int childCount { get { return children.Count; } }
 
@@ -88,12 +87,12 @@ namespace UnityEngine
             return children[index];
         }
 
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             return position + rotation * Vector3.Scale(lossyScale, point);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             return Vector3.Scale(Quaternion.Inverse(rotation) * (point - position), Vector3.Inverse(lossyScale));
         }

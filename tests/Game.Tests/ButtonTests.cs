@@ -39,14 +39,6 @@ public class ButtonTests : HostTest
         Host.Frame();
     }
 
-    static void Key(KeyCode key)
-    {
-        Host.SetKey(key, true);
-        Host.Frame();
-        Host.SetKey(key, false);
-        Host.Frame();
-    }
-
     static void Touch(float x, float y, TouchPhase phase)
     {
         Host.SetTouches(new Touch(0, At(x, y), phase, Vector2.zero));
@@ -158,7 +150,7 @@ public class ButtonTests : HostTest
         Mouse(true);
         Assert.False(play.clicked);
         Mouse(false);
-        Key(KeyCode.Return);
+        Round.Press(KeyCode.Return);
         Assert.False(other.locked);
 
         Host.Frames(10);
@@ -187,13 +179,13 @@ public class ButtonTests : HostTest
         });
         Host.LoadLevel("Game");
 
-        Key(KeyCode.Escape);
+        Round.Press(KeyCode.Escape);
         Assert.True(other.locked);
         key.Activate(1, null);
-        Key(KeyCode.Escape);
+        Round.Press(KeyCode.Escape);
         Assert.True(other.locked);
         key.Activate(2, null);
-        Key(KeyCode.Escape);
+        Round.Press(KeyCode.Escape);
         Assert.False(other.locked);
     }
 

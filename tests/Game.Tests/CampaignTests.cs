@@ -1,6 +1,5 @@
 using System.Linq;
 using GameStuff;
-using TiledGame;
 using UnityEngine;
 using Xunit;
 
@@ -22,9 +21,7 @@ public class CampaignTests : HostTest
         PlayerPrefs.SetInt("L0C", 1);
         PlayerPrefs.SetInt("L1C", 1);
         PlayerPrefs.SetInt("L1G", 1);
-        Scenes.Register();
-        Host.LoadLevel("Menu");
-        Host.Frame();
+        Round.OpenMenu();
         Player.Click("Continue");
         WinAndGoNext();
         Assert.Equal("Menu", Application.loadedLevelName);
@@ -58,10 +55,7 @@ public class CampaignTests : HostTest
         PlayerPrefs.SetInt("L1C", 1);
         PlayerPrefs.SetInt("L2C", 1);
         PlayerPrefs.SetInt("L2G", 1);
-        Scenes.Register();
-        Host.LoadLevel("Menu");
-        // The mode starts in its menu and loads it again.
-        Host.Frames(2);
+        Round.OpenMenu();
         MitarixGameProgressSegment[] segments = Object.FindObjectsOfType<MitarixGameProgressSegment>().OrderBy(s => s.transform.position.x).ToArray();
         Assert.Equal(3, segments.Length);
         Assert.Equal(new Color(0.6f, 0.6f, 0.6f), segments[0].segmentRenderer.color);
@@ -71,11 +65,9 @@ public class CampaignTests : HostTest
         Assert.True(segments[2].goldRenderer.enabled);
         Assert.Contains("HighscoreText: 500", Player.Show());
 
-        Player.Click("NewRun");
-        Host.Frames(30);
-        Press(KeyCode.Space);
+        Round.StartFrom("NewRun");
         XonGame.motionMaster.SlowDownEnemies(-1, 0);
-        Pocket();
+        Round.Pocket();
         Host.Frames(40);
         string hud = Player.Show();
         Assert.Contains("Score: 10", hud);
@@ -88,34 +80,11 @@ public class CampaignTests : HostTest
     /// <summary>Starts the round, wins it with a small fill (the win percentage put at 0) and clicks Next.</summary>
     static void WinAndGoNext()
     {
-        Host.Frames(30);
-        Press(KeyCode.Space);
+        Round.Start();
         XonGame.motionMaster.SlowDownEnemies(-1, 0);
         XonGame.game.winPercentage = 0;
-        Pocket();
+        Round.Pocket();
         Player.Click("Next");
         Host.Frame();
-    }
-
-    static void Press(KeyCode key)
-    {
-        Host.SetKey(key, true);
-        Host.Frame();
-        Host.SetKey(key, false);
-        Host.Frame();
-    }
-
-    /// <summary>From (0,0), a line round spot (1,1) back to the border at (0,2): the one-spot pocket fills.</summary>
-    static void Pocket()
-    {
-        foreach (KeyCode key in new[] { KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.LeftArrow })
-        {
-            TileSpot from = XonGame.player.motion.targetSpot;
-            Host.SetKey(key, true);
-            for (int i = 0; i < 20 && XonGame.player.motion.targetSpot == from; i++)
-                Host.Frame();
-            Host.SetKey(key, false);
-        }
-        Host.Frames(10);
     }
 }

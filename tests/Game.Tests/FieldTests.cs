@@ -1,5 +1,4 @@
 using GameStuff;
-using TiledGame;
 using UnityEngine;
 using Xunit;
 
@@ -12,16 +11,13 @@ public class FieldTests : HostTest
     [Fact]
     public void TheFieldGeneratesAndTheRoundStartsOnAKeyAfterTheDelay()
     {
-        Scenes.Register();
-        Host.LoadLevel("Menu");
-        Host.Frames(2);
+        Round.OpenMenu();
         Player.Click("NewRun");
-        PressSpace();
+        Round.Press(KeyCode.Space);
         Assert.Equal(GameStatus.pre, XonGame.game.status);
         Assert.Contains("PRESS SPACE", Player.Show());
 
-        Host.Frames(30);
-        PressSpace();
+        Round.Start();
         Assert.Equal(GameStatus.inProgress, XonGame.game.status);
         Assert.DoesNotContain("PRESS SPACE", Player.Show());
         Assert.Equal(64, XonGame.field.TileTypeCount(Scenes.borderTile));
@@ -34,12 +30,12 @@ public class FieldTests : HostTest
     [Fact]
     public void ALineAcrossTheFieldFillsThePocketWithoutAnEnemyAndScoresIt()
     {
-        StartRound();
-        ParkEnemies(10, -6);
+        Round.StartFrom("NewRun");
+        Round.ParkEnemies(10, -6);
         XonGame.game.scoreMultiplier = 2;
 
-        Go(KeyCode.RightArrow, 3, 0);
-        Go(KeyCode.DownArrow, 3, 13);
+        Round.Go(KeyCode.RightArrow, 3, 0);
+        Round.Go(KeyCode.DownArrow, 3, 13);
         Host.Frames(10);
 
         // The 2x12 pocket on the left and the line fill; the enemies' pocket stays open.
@@ -57,11 +53,11 @@ public class FieldTests : HostTest
     [Fact]
     public void FillingAboveTheWinPercentageWinsTheLevel()
     {
-        StartRound();
-        ParkEnemies(18, -6);
+        Round.StartFrom("NewRun");
+        Round.ParkEnemies(18, -6);
 
-        Go(KeyCode.RightArrow, 16, 0);
-        Go(KeyCode.DownArrow, 16, 13);
+        Round.Go(KeyCode.RightArrow, 16, 0);
+        Round.Go(KeyCode.DownArrow, 16, 13);
         Host.Frames(10);
 
         // 192 of the 216 inner tiles: 88%, above 80%; the winning fill still scores its 180 tiles.
@@ -73,7 +69,7 @@ public class FieldTests : HostTest
     [Fact]
     public void TheBouncerTurnsAtWallsAndTheWallHuggerFollowsThem()
     {
-        StartRound();
+        Round.StartFrom("NewRun");
         XonEnemy bouncer = XonGame.enemySpawner.enemies[0];
         XonEnemy hugger = XonGame.enemySpawner.enemies[1];
         float minX = 99, maxX = -99, minY = 99, maxY = -99;
@@ -107,12 +103,12 @@ public class FieldTests : HostTest
     [Fact]
     public void ThePlayerDiesOnAnEnemysTouchAndOnCrossingTheLineAndRespawnsWithALifeLess()
     {
-        StartRound();
-        ParkEnemies(3, -4);
+        Round.StartFrom("NewRun");
+        Round.ParkEnemies(3, -4);
 
         // Walking down into the parked bouncer: the touch kills; the line drawn so far goes.
-        Go(KeyCode.RightArrow, 3, 0);
-        Go(KeyCode.DownArrow, 3, 13);
+        Round.Go(KeyCode.RightArrow, 3, 0);
+        Round.Go(KeyCode.DownArrow, 3, 13);
         Assert.True(XonGame.player.isDead);
         Assert.True(XonGame.player.transform.position.y > -3.5f);
         Assert.Null(XonGame.field.GetTile(3, 1).occupiedBy);
@@ -126,11 +122,11 @@ public class FieldTests : HostTest
         Assert.Contains("LivesText: 2", Player.Show());
 
         // Round a loop that enters its own line at (4,2).
-        Go(KeyCode.RightArrow, 4, 0);
-        Go(KeyCode.DownArrow, 4, 3);
-        Go(KeyCode.RightArrow, 6, 3);
-        Go(KeyCode.UpArrow, 6, 2);
-        Go(KeyCode.LeftArrow, 4, 2);
+        Round.Go(KeyCode.RightArrow, 4, 0);
+        Round.Go(KeyCode.DownArrow, 4, 3);
+        Round.Go(KeyCode.RightArrow, 6, 3);
+        Round.Go(KeyCode.UpArrow, 6, 2);
+        Round.Go(KeyCode.LeftArrow, 4, 2);
         Assert.True(XonGame.player.isDead);
         Host.Frames(50);
         Assert.Null(XonGame.field.GetTile(4, 1).occupiedBy);
@@ -142,11 +138,11 @@ public class FieldTests : HostTest
     [Fact]
     public void AnEnemyHittingTheLineSendsTheCascadeBothWaysAndItKillsThePlayer()
     {
-        StartRound();
-        ParkEnemies(18, -6);
+        Round.StartFrom("NewRun");
+        Round.ParkEnemies(18, -6);
 
-        Go(KeyCode.RightArrow, 3, 0);
-        Go(KeyCode.DownArrow, 3, 8);
+        Round.Go(KeyCode.RightArrow, 3, 0);
+        Round.Go(KeyCode.DownArrow, 3, 8);
         // The line's middle tile is hit as the player goes on down.
         XonGame.enemySpawner.enemies[0].transform.position = new Vector3(3, -5, 0);
         Host.Frames(4);
@@ -181,45 +177,5 @@ public class FieldTests : HostTest
     static bool Near(float a, float b)
     {
         return Mathf.Abs(a - b) < 0.01f;
-    }
-
-    static void PressSpace()
-    {
-        Host.SetKey(KeyCode.Space, true);
-        Host.Frame();
-        Host.SetKey(KeyCode.Space, false);
-        Host.Frame();
-    }
-
-    static void StartRound()
-    {
-        Scenes.Register();
-        Host.LoadLevel("Menu");
-        Host.Frames(2);
-        Player.Click("NewRun");
-        Host.Frames(30);
-        PressSpace();
-    }
-
-    /// <summary>Stops the enemies where they are (as on a won round), the bouncer at (x, y).</summary>
-    static void ParkEnemies(float x, float y)
-    {
-        XonGame.motionMaster.SlowDownEnemies(-1, 0);
-        XonGame.enemySpawner.enemies[0].transform.position = new Vector3(x, y, 0);
-        XonGame.enemySpawner.enemies[1].transform.position = new Vector3(18.5f, -10, 0);
-    }
-
-    /// <summary>Holds the arrow key until the player heads for spot (x, y), at most 200 frames.</summary>
-    static void Go(KeyCode key, int x, int y)
-    {
-        Host.SetKey(key, true);
-        for (int i = 0; i < 200 && !XonGame.player.isDead; i++)
-        {
-            TileSpot target = XonGame.player.motion.targetSpot;
-            if (target != null && target.iX == x && target.iY == y)
-                break;
-            Host.Frame();
-        }
-        Host.SetKey(key, false);
     }
 }

@@ -1,6 +1,5 @@
 using Buttons2D;
 using GameStuff;
-using TiledGame;
 using UnityEngine;
 using Xunit;
 
@@ -10,21 +9,13 @@ public class LeaderboardTests : HostTest
     [Fact]
     public void AFullyFilledFirstLevelUnlocksAchievementsAndTheNewHighScoreIsSubmittedOnce()
     {
-        Scenes.Register();
-        Host.LoadLevel("Menu");
-        Host.Frames(2);
-        Player.Click("NewRun");
-        Host.Frames(30);
-        Host.SetKey(KeyCode.Space, true);
-        Host.Frame();
-        Host.SetKey(KeyCode.Space, false);
-        Host.Frame();
+        Round.StartFrom("NewRun");
         // Without enemies one line closes both sides of the field.
         foreach (XonEnemy enemy in XonGame.enemySpawner.enemies)
             Object.Destroy(enemy.gameObject);
         XonGame.enemySpawner.enemies.Clear();
-        Go(KeyCode.RightArrow, 3, 0);
-        Go(KeyCode.DownArrow, 3, 13);
+        Round.Go(KeyCode.RightArrow, 3, 0);
+        Round.Go(KeyCode.DownArrow, 3, 13);
         Host.Frames(10);
 
         Assert.Equal(GameStatus.victory, XonGame.game.status);
@@ -55,9 +46,7 @@ public class LeaderboardTests : HostTest
         PlayerPrefs.SetInt("runHs", 500);
         Application.platform = RuntimePlatform.Android;
         Application.internetReachability = NetworkReachability.NotReachable;
-        Scenes.Register();
-        Host.LoadLevel("Menu");
-        Host.Frames(2);
+        Round.OpenMenu();
         Assert.Equal(500, BaseMetaGame.GetHighScore());
         Assert.True(Host.Find("SubmitScore").GetComponent<Button2D>().locked);
 
@@ -67,19 +56,5 @@ public class LeaderboardTests : HostTest
         Assert.True(Host.Find("SubmitScore").GetComponent<Button2D>().locked);
         Host.Frames(20);
         Assert.False(Host.Find("SubmitScore").GetComponent<Button2D>().locked);
-    }
-
-    /// <summary>Holds the arrow key until the player heads for spot (x, y), at most 200 frames.</summary>
-    static void Go(KeyCode key, int x, int y)
-    {
-        Host.SetKey(key, true);
-        for (int i = 0; i < 200 && !XonGame.player.isDead; i++)
-        {
-            TileSpot target = XonGame.player.motion.targetSpot;
-            if (target != null && target.iX == x && target.iY == y)
-                break;
-            Host.Frame();
-        }
-        Host.SetKey(key, false);
     }
 }

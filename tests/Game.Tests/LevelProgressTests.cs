@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GameLevels;
 using GameStuff;
-using TiledGame;
 using UnityEngine;
 using Xunit;
 
@@ -14,12 +13,12 @@ public class LevelProgressTests : HostTest
     [Fact]
     public void AKeptRunSurvivesARestartAndContinuesAtTheSavedLevel()
     {
-        OpenMenu();
+        Round.OpenMenu();
         Assert.Contains("Continue (locked)", Player.Show());
         Player.Click("NewRun");
         Assert.Equal("Level", Application.loadedLevelName);
         Assert.Equal(1, PlayerPrefs.GetInt("L0P"));
-        StartRound();
+        Round.Start();
         WinByLine();
         int score = XonGame.game.score;
         Assert.True(score > 0);
@@ -32,7 +31,7 @@ public class LevelProgressTests : HostTest
         // The program ends and starts again on the same PlayerPrefs file.
         Host.Shutdown();
         Host.Reset();
-        OpenMenu();
+        Round.OpenMenu();
         Assert.DoesNotContain("Continue (locked)", Player.Show());
         List<Level> levels = LevelManager.manager.levelProxies;
         Assert.True(levels[0].completed && ((XonLevel)levels[0]).goldAchieved && levels[1].unlocked);
@@ -51,9 +50,7 @@ public class LevelProgressTests : HostTest
     [Fact]
     public void WinningALevelCompletesItUnlocksTheNextAndSavesTheGoldMark()
     {
-        OpenMenu();
-        Player.Click("NewRun");
-        StartRound();
+        Round.StartFrom("NewRun");
         WinByLine();
 
         GameMode_Mitarix run = BaseMetaGame.GetGameModeType<GameMode_Mitarix>();
@@ -77,17 +74,14 @@ public class LevelProgressTests : HostTest
     [Fact]
     public void LosingTheLevelEndsTheRunAndSavesNoCompletion()
     {
-        OpenMenu();
+        Round.OpenMenu();
         BaseMetaGame.GetGameModeType<GameMode_Mitarix>(0).startingLives = 0;
-        Player.Click("NewRun");
-        StartRound();
-        XonGame.motionMaster.SlowDownEnemies(-1, 0);
-        XonGame.enemySpawner.enemies[0].transform.position = new Vector3(6, -4, 0);
-        XonGame.enemySpawner.enemies[1].transform.position = new Vector3(18.5f, -10, 0);
-        Go(KeyCode.RightArrow, 3, 0);
-        Go(KeyCode.DownArrow, 3, 13);
-        Go(KeyCode.RightArrow, 6, 13);
-        Go(KeyCode.UpArrow, 6, 5);
+        Round.StartFrom("NewRun");
+        Round.ParkEnemies(6, -4);
+        Round.Go(KeyCode.RightArrow, 3, 0);
+        Round.Go(KeyCode.DownArrow, 3, 13);
+        Round.Go(KeyCode.RightArrow, 6, 13);
+        Round.Go(KeyCode.UpArrow, 6, 5);
         Host.Frames(50);
 
         GameMode_Mitarix run = BaseMetaGame.GetGameModeType<GameMode_Mitarix>();
@@ -106,7 +100,7 @@ public class LevelProgressTests : HostTest
     [Fact]
     public void ALockedLevelDoesNotStart()
     {
-        OpenMenu();
+        Round.OpenMenu();
         Level locked = LevelManager.manager.levelProxies[1];
         LevelManager.manager.StartLevel(locked);
         Host.Frame();
@@ -119,7 +113,7 @@ public class LevelProgressTests : HostTest
     [Fact]
     public void CompletingALevelUnlocksTheFirstLockedLevelsInListOrder()
     {
-        OpenMenu();
+        Round.OpenMenu();
         List<Level> levels = LevelManager.manager.levelProxies;
         levels[1].unlocked = true;
         LevelManager.manager.CompleteLevel(levels[0]);
@@ -142,45 +136,13 @@ public class LevelProgressTests : HostTest
         Assert.Same(level.playThroughs[1], level.HighscorePlaythrough());
     }
 
-    static void OpenMenu()
-    {
-        Scenes.Register();
-        Host.LoadLevel("Menu");
-        Host.Frames(2);
-    }
-
-    static void StartRound()
-    {
-        Host.Frames(30);
-        Host.SetKey(KeyCode.Space, true);
-        Host.Frame();
-        Host.SetKey(KeyCode.Space, false);
-        Host.Frame();
-    }
-
     /// <summary>Parks the enemies in the field's right strip and fills the rest with one line: 88%.</summary>
     static void WinByLine()
     {
-        XonGame.motionMaster.SlowDownEnemies(-1, 0);
-        XonGame.enemySpawner.enemies[0].transform.position = new Vector3(18, -6, 0);
-        XonGame.enemySpawner.enemies[1].transform.position = new Vector3(18.5f, -10, 0);
-        Go(KeyCode.RightArrow, 16, 0);
-        Go(KeyCode.DownArrow, 16, 13);
+        Round.ParkEnemies(18, -6);
+        Round.Go(KeyCode.RightArrow, 16, 0);
+        Round.Go(KeyCode.DownArrow, 16, 13);
         Host.Frames(10);
         Assert.Equal(GameStatus.victory, XonGame.game.status);
-    }
-
-    /// <summary>Holds the arrow key until the player heads for spot (x, y), at most 200 frames.</summary>
-    static void Go(KeyCode key, int x, int y)
-    {
-        Host.SetKey(key, true);
-        for (int i = 0; i < 200 && !XonGame.player.isDead; i++)
-        {
-            TileSpot target = XonGame.player.motion.targetSpot;
-            if (target != null && target.iX == x && target.iY == y)
-                break;
-            Host.Frame();
-        }
-        Host.SetKey(key, false);
     }
 }

@@ -68,36 +68,26 @@ public class LevelsModeTests : HostTest
         level.index = index;
     }
 
-    // A mouse click on the button at world x (camera at the origin, 5 units up from the centre).
-    static void Click(float x)
-    {
-        Host.mousePosition = new Vector3(512 + x * 76.8f, 384, 0);
-        Host.SetMouseButton(0, true);
-        Host.Frame();
-        Host.SetMouseButton(0, false);
-        Host.Frame();
-    }
-
     [Fact]
     public void LevelButtonsPlayWinGoNextAndBackToMenuAndProgressSurvivesRestart()
     {
         AddScenes();
         Host.LoadLevel("menu");
         Host.Frame();
-        Click(2);
+        Player.Click("Level2");
         Assert.Equal("menu", Application.loadedLevelName);
 
-        Click(0);
+        Player.Click("Play");
         Assert.Equal("level0", Application.loadedLevelName);
         Host.Frame();
         BaseGame.baseGame.StartGame();
         BaseGame.baseGame.score = 120;
         BaseGame.baseGame.Victory();
-        Click(0);
+        Player.Click("Next");
         Assert.Equal("level1", Application.loadedLevelName);
-        Click(2);
+        Player.Click("Menu");
         Assert.Equal("menu", Application.loadedLevelName);
-        Click(2);
+        Player.Click("Level2");
         Assert.Equal("level1", Application.loadedLevelName);
 
         Assert.Empty(Host.errors);
@@ -106,7 +96,7 @@ public class LevelsModeTests : HostTest
         AddScenes();
         Host.LoadLevel("menu");
         Host.Frame();
-        Click(0);
+        Player.Click("Play");
         Assert.Equal("level1", Application.loadedLevelName);
         Level first = LevelManager.manager.GetLevel(0), second = LevelManager.manager.GetLevel(1);
         Assert.True(first.completed);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GameStuff;
 using GameLevels;
-using TiledGame;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +13,7 @@ public class RoundTests : HostTest
     [Fact]
     public void PowerUpsArePickedUpAndActForTheirTimeAndAnUnpickedOneExpires()
     {
-        StartRound("NewRun");
+        Round.StartFrom("NewRun");
         // Only the bouncer stays, out in the open, away from the player on the border.
         Object.Destroy(XonGame.enemySpawner.enemies[1].gameObject);
         XonGame.enemySpawner.enemies.RemoveAt(1);
@@ -66,15 +65,12 @@ public class RoundTests : HostTest
     public void EscapeOnMobilePausesTimeAndMotionAndADefeatAskedMeanwhileComesOnUnpause()
     {
         Application.platform = RuntimePlatform.Android;
-        Scenes.Register();
-        Host.LoadLevel("Menu");
-        Host.Frame();
+        Round.OpenMenu();
         Tap("NewRun");
-        Host.Frames(30);
-        Press(KeyCode.Space);
+        Round.Start();
         Host.Frames(10);
 
-        Press(KeyCode.Escape);
+        Round.Press(KeyCode.Escape);
         Assert.True(XonGame.game.paused);
         float time = XonGame.game.gameTime;
         Vector3 enemy = XonGame.enemySpawner.enemies[0].transform.position;
@@ -92,21 +88,21 @@ public class RoundTests : HostTest
     [Fact]
     public void QuitKeepsTheRunRestartReplaysTheLevelAndNextAfterAWinLoadsTheNext()
     {
-        StartRound("NewRun");
+        Round.StartFrom("NewRun");
         Player.Click("Quit");
         Host.Frame();
         Assert.Equal("Menu", Application.loadedLevelName);
         Assert.Equal(1, PlayerPrefs.GetInt("runPa"));
         Assert.DoesNotContain("Continue (locked)", Player.Show());
 
-        StartRound("Continue");
+        Round.StartFrom("Continue");
         Calm();
-        Pocket();
+        Round.Pocket();
         Assert.Equal(10, XonGame.game.score);
         // A line is being drawn to the right when the restart comes.
-        Step(KeyCode.DownArrow);
-        Step(KeyCode.RightArrow);
-        Step(KeyCode.RightArrow);
+        Round.Step(KeyCode.DownArrow);
+        Round.Step(KeyCode.RightArrow);
+        Round.Step(KeyCode.RightArrow);
         Player.Click("Restart");
         Host.Frame();
         Assert.Equal(GameStatus.inProgress, XonGame.game.status);
@@ -118,7 +114,7 @@ public class RoundTests : HostTest
         Assert.Equal(2, Object.FindObjectsOfType<XonEnemy>().Length);
 
         XonGame.game.winPercentage = 0;
-        Pocket();
+        Round.Pocket();
         Assert.Equal(4, XonGame.field.TileTypeCount(Scenes.fillTile));
         Assert.Equal(GameStatus.victory, XonGame.game.status);
         Player.Click("Next");
@@ -134,19 +130,15 @@ public class RoundTests : HostTest
         PlayerPrefs.SetInt("runPa", 1);
         PlayerPrefs.SetInt("L1L", 1);
         Application.platform = RuntimePlatform.Android;
-        Scenes.Register();
-        Host.LoadLevel("Menu");
-        Host.Frame();
+        Round.OpenMenu();
         Tap("Continue");
-        Host.Frames(30);
-        Press(KeyCode.Space);
+        Round.Start();
         Assert.Contains("LevelText: 02", Player.Show());
         Assert.Null(Host.Find("Tutorial"));
 
         Tap("Quit");
         Tap("NewRun");
-        Host.Frames(30);
-        Press(KeyCode.Space);
+        Round.Start();
         // A touch before the step's second is up does not advance it.
         Touch();
         Assert.Contains("TutorialSwipe: SWIPE TO MOVE", Player.Show());
@@ -162,45 +154,32 @@ public class RoundTests : HostTest
     [Fact]
     public void CheatsActOnlyWhenEnabledAndWithLeftShiftHeld()
     {
-        StartRound("NewRun");
+        Round.StartFrom("NewRun");
         MitarixCheats cheats = Object.FindObjectOfType<MitarixCheats>();
         cheats.enableCheats = false;
         Host.SetKey(KeyCode.LeftShift, true);
-        Press(KeyCode.O);
+        Round.Press(KeyCode.O);
         Host.SetKey(KeyCode.LeftShift, false);
         Host.Frame();
         cheats.enableCheats = true;
-        Press(KeyCode.O);
+        Round.Press(KeyCode.O);
         Assert.Equal(GameStatus.inProgress, XonGame.game.status);
 
         Host.SetKey(KeyCode.LeftShift, true);
-        Press(KeyCode.O);
+        Round.Press(KeyCode.O);
         Assert.Equal(GameStatus.victory, XonGame.game.status);
         // U unlocks every level and completes all but the last, I gives them all gold.
-        Press(KeyCode.U);
+        Round.Press(KeyCode.U);
         List<Level> levels = LevelManager.manager.levelProxies;
         Assert.True(levels.TrueForAll(level => level.unlocked));
         Assert.True(levels[0].completed && levels[1].completed && !levels[2].completed);
-        Press(KeyCode.I);
+        Round.Press(KeyCode.I);
         Assert.True(levels.TrueForAll(level => ((XonLevel)level).goldAchieved));
         Host.SetKey(KeyCode.LeftShift, false);
         // The run now stands at the last level.
         Player.Click("Next");
         Host.Frame();
         Assert.Contains("LevelText: 03", Player.Show());
-    }
-
-    static void StartRound(string button)
-    {
-        if (Application.loadedLevelName != "Menu")
-        {
-            Scenes.Register();
-            Host.LoadLevel("Menu");
-            Host.Frame();
-        }
-        Player.Click(button);
-        Host.Frames(30);
-        Press(KeyCode.Space);
     }
 
     /// <summary>Stops the enemies on the far side of the field, as on a won round, so that the player's lines are safe.</summary>
@@ -211,41 +190,11 @@ public class RoundTests : HostTest
             enemy.transform.position = new Vector3(15, -8, 0);
     }
 
-    static void Press(KeyCode key)
-    {
-        Host.SetKey(key, true);
-        Host.Frame();
-        Host.SetKey(key, false);
-        Host.Frame();
-    }
-
-    /// <summary>Holds the arrow key until the player sets off to the next spot.</summary>
-    static void Step(KeyCode key)
-    {
-        TileSpot from = XonGame.player.motion.targetSpot;
-        Host.SetKey(key, true);
-        for (int i = 0; i < 20 && XonGame.player.motion.targetSpot == from; i++)
-            Host.Frame();
-        Host.SetKey(key, false);
-    }
-
-    /// <summary>From (0,0), a line round spot (1,1) back to the border at (0,2): the one-spot pocket fills.</summary>
-    static void Pocket()
-    {
-        Step(KeyCode.RightArrow);
-        Step(KeyCode.RightArrow);
-        Step(KeyCode.DownArrow);
-        Step(KeyCode.DownArrow);
-        Step(KeyCode.LeftArrow);
-        Step(KeyCode.LeftArrow);
-        Host.Frames(10);
-    }
-
     /// <summary>Moves the power-up to the spot right of the player and steps onto it.</summary>
     static void PickUp()
     {
         Object.FindObjectOfType<XonPowerup>().transform.position = XonGame.player.transform.position + new Vector3(1, 0, 0);
-        Step(KeyCode.RightArrow);
+        Round.Step(KeyCode.RightArrow);
         Host.Frames(10);
     }
 

@@ -36,15 +36,6 @@ public class SceneFlowTests : HostTest
         return response;
     }
 
-    static void Click(float x)
-    {
-        Host.mousePosition = new Vector3(512 + x * 76.8f, 384, 0);
-        Host.SetMouseButton(0, true);
-        Host.Frame();
-        Host.SetMouseButton(0, false);
-        Host.Frame();
-    }
-
     [Fact]
     public void StartupGoesFromBootThroughSplashAndMobileSignInToMenu()
     {
@@ -105,7 +96,7 @@ public class SceneFlowTests : HostTest
         Host.AddScene("credits", () => { });
         Host.LoadLevel("menu");
         Host.Frame();
-        Click(0);
+        Player.Click("Play");
         Assert.Equal("menu", Application.loadedLevelName);
         Host.Frames(10);
         Assert.Equal("game", Application.loadedLevelName);
@@ -123,7 +114,7 @@ public class SceneFlowTests : HostTest
         Assert.Equal("menu", Application.loadedLevelName);
         Assert.Null(BaseMetaGame.metaGame.currentGameMode);
 
-        Click(2);
+        Player.Click("Credits");
         Host.Frames(10);
         Assert.Equal("credits", Application.loadedLevelName);
     }
@@ -133,18 +124,10 @@ public class SceneFlowTests : HostTest
     {
         Host.AddScene("menu", () => new GameObject("Back").AddComponent<MobileESC>());
         Host.LoadLevel("menu");
-        PressEscape();
+        Round.Press(KeyCode.Escape);
         Assert.False(Host.quitRequested);
         Application.platform = RuntimePlatform.Android;
-        PressEscape();
+        Round.Press(KeyCode.Escape);
         Assert.Contains("Quit", Host.actions);
-    }
-
-    static void PressEscape()
-    {
-        Host.SetKey(KeyCode.Escape, true);
-        Host.Frame();
-        Host.SetKey(KeyCode.Escape, false);
-        Host.Frame();
     }
 }

@@ -31,8 +31,8 @@ public class ScoreRunTests : HostTest
         Host.Frames(2);
 
         BaseGame.baseGame.StartGame();
-        Click();
-        Click();
+        Player.Click("Score");
+        Player.Click("Score");
         Host.Frames(46);
         BaseGame.baseGame.Victory();
         Assert.Equal(100, run.GetMetaScore(false));
@@ -44,20 +44,11 @@ public class ScoreRunTests : HostTest
         Host.Frames(2);
         Assert.Equal(0, BaseGame.baseGame.score);
         BaseGame.baseGame.StartGame();
-        Click();
+        Player.Click("Score");
         Assert.Equal(150, run.GetMetaScore(true));
         BaseGame.baseGame.Defeat();
         Assert.False(run.playthroughActive);
         Assert.Equal(150, run.GetLastPlayScore());
         Assert.Equal(0, BaseMetaGame.GetMetaProgressIndex());
-    }
-
-    static void Click()
-    {
-        Host.mousePosition = new Vector3(512, 384, 0);
-        Host.SetMouseButton(0, true);
-        Host.Frame();
-        Host.SetMouseButton(0, false);
-        Host.Frame();
     }
 }

@@ -91,15 +91,6 @@ public class ShopTests : HostTest
         Host.mousePosition = new Vector3(512 + (slot * 3 - 1.5f) * 76.8f, 384, 0);
     }
 
-    static void Click(int slot)
-    {
-        Point(slot);
-        Host.SetMouseButton(0, true);
-        Host.Frame();
-        Host.SetMouseButton(0, false);
-        Host.Frame();
-    }
-
     int Slot<T>()
     {
         return shop.shopInventory.items.FindIndex(s => s.item != null && s.item.GetType() == typeof(T));
@@ -126,11 +117,11 @@ public class ShopTests : HostTest
         Host.Frames(2);
         Assert.False(info.enabled);
 
-        Click(p);
+        Player.Click("Slot" + p);
         Assert.Equal(7, PlayerData.playerData.money);
         Assert.Equal(1, Bag.FindItemSlotMatching(potion).count);
         // The bomb is affordable at 6, but the bag's one slot is taken: nothing changes.
-        Click(b);
+        Player.Click("Slot" + b);
         Assert.Equal(7, PlayerData.playerData.money);
         Assert.Null(Bag.FindItemSlotMatching(bomb));
         Assert.Equal(1, shop.shopInventory.GetItemSlot(b).count);
@@ -163,7 +154,7 @@ public class ShopTests : HostTest
         int b = Slot<ShopItem>();
         Assert.Equal(5, ((ShopItem)shop.shopInventory.GetItemSlot(Slot<Potion>()).item).value);
         Assert.Equal(6, ((ShopItem)shop.shopInventory.GetItemSlot(b).item).value);
-        Click(b);
+        Player.Click("Slot" + b);
         Assert.Equal(3, PlayerData.playerData.money);
         Assert.Equal(1, shop.shopInventory.GetItemSlot(b).count);
     }

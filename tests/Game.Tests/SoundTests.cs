@@ -64,15 +64,6 @@ public class SoundTests : HostTest
         return go;
     }
 
-    static void Click()
-    {
-        Host.mousePosition = new Vector3(512, 384, 0);
-        Host.SetMouseButton(0, true);
-        Host.Frame();
-        Host.SetMouseButton(0, false);
-        Host.Frame();
-    }
-
     GameSoundPlayer Playing(string clip)
     {
         return manager.soundPlayerPool.Find(p => p.gameObject.activeSelf && p.audioSource.clip.name == clip);
@@ -94,7 +85,7 @@ public class SoundTests : HostTest
         });
         Host.LoadLevel("Menu");
         manager.mainVolume = 0.8f;
-        Click();
+        Player.Click("Play");
 
         GameSoundPlayer hoverPlayer = Playing("hover"), clickPlayer = Playing("click");
         Assert.Equal(new Vector3(3, 1, 0), hoverPlayer.transform.position);
@@ -276,12 +267,12 @@ public class SoundTests : HostTest
         Assert.Equal(0.2f, jingle.volume, 4);
         SpriteRenderer shown = Host.Find("Mute").GetComponent<SpriteRenderer>();
 
-        Click();
+        Player.Click("Mute");
         Assert.Equal(0, jingle.volume);
         Assert.Same(off, shown.sprite);
         Assert.Equal(0, Sound("beep", 1, 1, effects).Play().audioSource.volume);
 
-        Click();
+        Player.Click("Mute");
         Assert.Equal(0.2f, jingle.volume, 4);
         Assert.Same(on, shown.sprite);
     }
