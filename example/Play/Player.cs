@@ -10,7 +10,10 @@ using TiledGame;
 /// </summary>
 public static class Player
 {
-    /// <summary>Moves the mouse over the named object, presses and releases the left button, a frame each.</summary>
+    /// <summary>
+    /// Moves the mouse over the named object, presses and releases the left button, a frame each; on a
+    /// mobile platform, a finger touches down there and lifts.
+    /// </summary>
     public static bool Click(string name)
     {
         GameObject target = Host.Find(name);
@@ -19,7 +22,16 @@ public static class Player
             return false;
         float pixelsPerUnit = Screen.height / (2 * camera.orthographicSize);
         Vector3 offset = target.transform.position - camera.transform.position;
-        Host.mousePosition = new Vector3(Screen.width / 2f + offset.x * pixelsPerUnit, Screen.height / 2f + offset.y * pixelsPerUnit, 0);
+        Vector2 point = new Vector2(Screen.width / 2f + offset.x * pixelsPerUnit, Screen.height / 2f + offset.y * pixelsPerUnit);
+        if (GameUtility.GetPlatform() == PlatformType.Mobile)
+        {
+            Host.SetTouches(new Touch(0, point, TouchPhase.Began, Vector2.zero));
+            Host.Frame();
+            Host.SetTouches(new Touch(0, point, TouchPhase.Ended, Vector2.zero));
+            Host.Frame();
+            return true;
+        }
+        Host.mousePosition = point;
         Host.SetMouseButton(0, true);
         Host.Frame();
         Host.SetMouseButton(0, false);

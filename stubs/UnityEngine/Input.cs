@@ -49,7 +49,10 @@ namespace UnityEngine
         internal static Touch[] frameTouches = new Touch[0];
         internal static Vector3 pointer;
 
-        /// <summary>Takes what the host fed since the last frame as this frame's state.</summary>
+        /// <summary>
+        /// Takes what the host fed since the last frame as this frame's state. A finger on the screen
+        /// also works the left mouse button at its place, as Unity simulates the mouse with touches.
+        /// </summary>
         internal static void BeginFrame()
         {
             lastKeys = heldKeys;
@@ -58,6 +61,11 @@ namespace UnityEngine
             {
                 lastButtons[b] = heldButtons[b];
                 heldButtons[b] = wantedButtons[b];
+            }
+            if (frameTouches.Length > 0)
+            {
+                pointer = frameTouches[0].position;
+                heldButtons[0] = frameTouches[0].phase != TouchPhase.Ended && frameTouches[0].phase != TouchPhase.Canceled;
             }
         }
 
