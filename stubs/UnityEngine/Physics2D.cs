@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (4.x API): 2D colliders in world space, point queries and trigger contacts.
 // Not Unity's code: a plain host written from what the scripts call (no rigid bodies, no rotation of shapes).
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -14,11 +13,6 @@ namespace UnityEngine
             return Overlaps(point, 0);
         }
 
-        internal Vector2 WorldCentre()
-        {
-            return transform.position;
-        }
-
         /// <summary>Whether a circle of the given world radius around point touches the shape.</summary>
         internal virtual bool Overlaps(Vector2 point, float radius)
         {
@@ -29,10 +23,10 @@ namespace UnityEngine
         {
             CircleCollider2D circle = other as CircleCollider2D;
             if (circle != null)
-                return Overlaps(circle.WorldCentre(), circle.WorldRadius());
+                return Overlaps(circle.transform.position, circle.WorldRadius());
             circle = this as CircleCollider2D;
             if (circle != null)
-                return other.Overlaps(circle.WorldCentre(), circle.WorldRadius());
+                return other.Overlaps(circle.transform.position, circle.WorldRadius());
             Vector2 min, max, otherMin, otherMax;
             ((BoxCollider2D)this).WorldBox(out min, out max);
             ((BoxCollider2D)other).WorldBox(out otherMin, out otherMax);
@@ -46,7 +40,7 @@ namespace UnityEngine
 
         internal void WorldBox(out Vector2 min, out Vector2 max)
         {
-            Vector2 c = WorldCentre();
+            Vector2 c = transform.position;
             Vector3 scale = transform.lossyScale;
             float halfX = Mathf.Abs(size.x * scale.x) / 2, halfY = Mathf.Abs(size.y * scale.y) / 2;
             min = new Vector2(c.x - halfX, c.y - halfY);
@@ -75,7 +69,7 @@ namespace UnityEngine
 
         internal override bool Overlaps(Vector2 point, float otherRadius)
         {
-            Vector2 d = point - WorldCentre();
+            Vector2 d = point - (Vector2)transform.position;
             float reach = WorldRadius() + otherRadius;
             return d.x * d.x + d.y * d.y <= reach * reach;
         }
