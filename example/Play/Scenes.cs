@@ -4,7 +4,6 @@ using Activators;
 using Buttons2D;
 using DataLinks;
 using GameLevels;
-using GameSounds;
 using GameStuff;
 using TiledGame;
 
@@ -32,7 +31,6 @@ public static class Scenes
     public static List<XonPowerup> powerups;
     static ScorePopup scorePopup;
     static List<Level> levels;
-    static GameObject soundPlayer;
     static GameObject separator;
     static MitarixGameProgressSegment segment;
 
@@ -191,10 +189,6 @@ public static class Scenes
         // The last level brings a second bouncer.
         ((XonLevel)levels[2]).spawnEnemies = new List<XonEnemy> { bouncer, bouncer, wallHugger };
 
-        soundPlayer = new GameObject("SoundPlayer");
-        soundPlayer.AddComponent<AudioSource>();
-        soundPlayer.AddComponent<GameSoundPlayer>();
-
         separator = new GameObject("Separator");
         Renderer(separator);
         GameObject segmentObject = new GameObject("Segment");
@@ -287,10 +281,6 @@ public static class Scenes
         levelManager.persistence = levelObject.AddComponent<MitarixLevelsPersistence>();
 
         Obj("Buttons", 0, 0).AddComponent<Button2DManager>();
-        GameSoundManager sounds = Obj("Sounds", 0, 0).AddComponent<GameSoundManager>();
-        sounds.soundPlayerPrefab = soundPlayer;
-        sounds.poolSize = 4;
-        Obj("Music", 0, 0).AddComponent<MusicManager>();
         Obj("Back", 0, 0).AddComponent<MobileESC>();
 
         PlayButton("NewRun", 0, 1.5f, ScoreRunPlayButton.mode.startNewGame);

@@ -5,9 +5,14 @@ namespace DataLinks
     /// <summary>
     /// Online services over the engine's Social API: sign-in, leaderboards and the connection state.
     /// </summary>
-    public static class DataLink
+    public class DataLink
     {
-        public static readonly DataLinkLeaderboards leaderboards = new DataLinkLeaderboards();
+        public static DataLinkLeaderboards leaderboards = new DataLinkLeaderboards();
+
+        /// <summary>
+        /// Called once the sign-in Initialize started is over.
+        /// </summary>
+        protected static BaseDelegate onInitialized;
 
         /// <summary>
         /// Read live on every call, so callers can poll it.
@@ -18,19 +23,25 @@ namespace DataLinks
         }
 
         /// <summary>
-        /// Signs the local user in unless already signed in, then calls onInitialized; it is called
+        /// Signs the local user in unless already signed in, then calls onDone; it is called
         /// whether the sign-in succeeded or not, so the caller always goes on.
         /// </summary>
-        public static void Initialize(BaseDelegate onInitialized)
+        public static void Initialize(BaseDelegate onDone)
         {
             if (Social.localUser.authenticated)
             {
-                onInitialized();
+                onDone();
             }
             else
             {
-                Social.localUser.Authenticate(success => onInitialized());
+                onInitialized = onDone;
+                Social.localUser.Authenticate(AuthenticateDone);
             }
+        }
+
+        protected static void AuthenticateDone(bool success)
+        {
+            onInitialized();
         }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-                public Vector3 localScale { get { return localScl; } set { localScl = value; } }
+        public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
         public Vector3 localEulerAngles
         {
