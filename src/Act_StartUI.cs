@@ -23,5 +23,6 @@ public class Act_StartUI : Activator
             this.normalUI.SetActive(true);
             this.boostedUI.SetActive(false);
         }
+        Complete();
     }
 }

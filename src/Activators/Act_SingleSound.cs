@@ -4,7 +4,7 @@ using GameSounds;
 
 namespace Activators {
 	/// <summary>
-	/// Plays the sound at this object's position; nothing here calls Complete.
+	/// Plays the sound at this object's position and completes once it is started.
 	/// </summary>
 	public class Act_SingleSound : Activator {
 
@@ -12,6 +12,7 @@ namespace Activators {
 
         protected override void OnActivate(int activationIndex) {
             sound.Play(transform.position);
+            Complete();
         }
 
         protected override void OnComplete() { }

@@ -37,22 +37,26 @@ namespace Activators {
                 activationIndex = -1;
             }
 
-            // Ignored while a change is still running, when nothing changes, or when out of range.
+            // Ignored while a change is still running; completes at once when nothing changes or when out of range.
             if(!toggling && activeIndex != activationIndex && activationIndex >= -1 && activationIndex < toggleIndexes.Count) {
-                toggleCount = 0;
+                toggleCount = 1;
 
                 if(activeIndex >= 0 && activeIndex < toggleIndexes.Count) {
-                    toggleIndexes[activeIndex].onExitIndex.Activate(OnDoneToggling);
                     toggleCount++;
+                    toggleIndexes[activeIndex].onExitIndex.Activate(OnDoneToggling);
                 }
 
                 if(activationIndex >= 0) {
-                    toggleIndexes[activationIndex].onEnterIndex.Activate(OnDoneToggling);
                     toggleCount++;
+                    toggleIndexes[activationIndex].onEnterIndex.Activate(OnDoneToggling);
                 }
                 activeIndex = activationIndex;
-                // OnDoneToggling counts the activations down and completes when all are done.
+                // OnDoneToggling counts the activations down and completes when all are done; the count
+                // starts at 1 for this start, so activations that complete at once can't finish it early.
                 toggling = true;
+                OnDoneToggling(this);
+            } else if(!toggling) {
+                Complete();
             }
         }
 

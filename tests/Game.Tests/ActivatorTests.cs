@@ -59,14 +59,15 @@ public class ActivatorTests : HostTest
     [Fact]
     public void ToggleCompletesOnlyWhenExitAndEnterHaveBothReported()
     {
-        Act_Move fast = null, slow = null;
+        Act_Move fast = null, slow = null, instant = null;
         Act_Toggle tabs = null;
         Load(() =>
         {
             fast = Mover("TabA", 50, 0, 1);
             slow = Mover("TabB", 5, 0, 1);
+            instant = Mover("TabC", 0, 0, 1);
             tabs = new GameObject("Tabs").AddComponent<Act_Toggle>();
-            foreach (Act_Move tab in new[] { fast, slow })
+            foreach (Act_Move tab in new[] { fast, slow, instant })
                 tabs.toggleIndexes.Add(new Act_Toggle.ToggleIndex
                 {
                     onEnterIndex = new Activation { activator = tab, activationIndex = 1 },
@@ -89,6 +90,17 @@ public class ActivatorTests : HostTest
         Assert.Equal(0, fast.transform.position.x);
         Assert.Equal(1, slow.transform.position.x);
         Assert.Equal(2, done);
+
+        // Tab C slides in at once: the report still waits for tab B, and closing tab C alone reports at once.
+        new Activation { activator = tabs, activationIndex = 2 }.Activate(a => done++);
+        Assert.Equal(1, instant.transform.position.x);
+        Assert.Equal(2, done);
+        Host.Frames(12);
+        Assert.Equal(0, slow.transform.position.x);
+        Assert.Equal(3, done);
+        new Activation { activator = tabs, activationIndex = -1 }.Activate(a => done++);
+        Assert.Equal(0, instant.transform.position.x);
+        Assert.Equal(4, done);
     }
 
     [Fact]
