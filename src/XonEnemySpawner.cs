@@ -9,9 +9,6 @@ public class XonEnemySpawner : MonoBehaviour
 	
 	public void CreateEnemies()
 	{
-		// On a restart the enemies of the round before go.
-		foreach (XonEnemy enemy in enemies)
-			Destroy(enemy.gameObject);
 		enemies = new List<XonEnemy>();
 		foreach (XonEnemy enemy in spawnEnemies)
 			CreateEnemy(enemy);

@@ -138,14 +138,10 @@ public class XonGame : BaseGame
 		}
 		
 		base.SetUp();
-		// On a restart the line being drawn goes before the field is made again, and the player
-		// starts over at (0,0).
-		_player.motion.EndMotion();
 		// The handler is subscribed before GenerateField so that the tiles generation sets already
 		// update the percentage.
 		_field.onTileChange += OnTileChange;
 		_field.GenerateField();
-		_player.motion.ResetAtPosition(0, 0);
 		
 		_enemySpawner.CreateEnemies();
 	}

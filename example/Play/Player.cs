@@ -18,7 +18,7 @@ public static class Player
     {
         GameObject target = Host.Find(name);
         Camera camera = Camera.main;
-        if (target == null || camera == null)
+        if (target == null || camera == null || !Visible(target.transform, camera))
             return false;
         float pixelsPerUnit = Screen.height / (2 * camera.orthographicSize);
         Vector3 offset = target.transform.position - camera.transform.position;
@@ -48,7 +48,7 @@ public static class Player
 
     /// <summary>
     /// The loaded scene, the game's state, the field (# border, . open, = filled, + line, blank empty;
-    /// @ player, X dead player, E enemy, e dead enemy, P power-up), the texts on screen and the buttons.
+    /// @ player, X dead player, E enemy, e dead enemy, P power-up), the texts and the buttons on screen.
     /// </summary>
     public static string Show()
     {
@@ -68,7 +68,10 @@ public static class Player
         }
         List<string> buttons = new List<string>();
         foreach (Button2D button in Object.FindObjectsOfType<Button2D>())
-            buttons.Add(button.name + (button.locked ? " (locked)" : ""));
+        {
+            if (Visible(button.transform, camera))
+                buttons.Add(button.name + (button.locked ? " (locked)" : ""));
+        }
         screen.AppendLine("buttons: " + string.Join(", ", buttons));
         return screen.ToString();
     }

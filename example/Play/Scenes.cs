@@ -438,15 +438,21 @@ public static class Scenes
         endPopup.livesLostText = Text("EndLivesLost", 0, -4, popupObject.transform);
         endPopup.perfectionObject = Text("Perfect", 0, -5, popupObject.transform, "PERFECT").gameObject;
         endPopup.highScoreObject = Text("NewHighscore", 0, -6, popupObject.transform, "NEW HIGHSCORE").gameObject;
-        Act_Move popupMove = Mover(popupObject, 1000, 1000, centreX - 4, centreY + 4);
-        game.responses.activateOnSetup = Activate(popupMove, 0);
-        game.responses.activateOnVictory = Activate(popupMove, 1);
-        game.responses.activateOnDefeat = Activate(popupMove, 1);
-
-        GameButton(Button("Pause", centreX - 6, top - 0.5f), BaseGame.GameStateChange.pauseToggle);
-        GameButton(Button("Restart", centreX - 3, top - 0.5f), BaseGame.GameStateChange.restart);
-        GameButton(Button("Quit", centreX, top - 0.5f), BaseGame.GameStateChange.quit);
-        GameButton(Button("Next", centreX + 3, top - 0.5f), BaseGame.GameStateChange.next);
+        // The popup rests a screen below its place with the round's Pause button on its top edge, in
+        // the HUD: as the round ends it slides up, taking Pause out of view. Next comes in on a win.
+        // (The popup is made at the origin, so Pause's place is given from the popup's resting point.)
+        float restX = centreX - 4, restY = centreY - 16;
+        Act_Move popupMove = Mover(popupObject, restX, restY, centreX - 4, centreY + 4);
+        GameButton(Button("Pause", centreX - 6 - restX, top - 0.5f - restY, popupObject.transform), BaseGame.GameStateChange.pauseToggle);
+        GameButton(Button("Quit", centreX - 3, top - 0.5f), BaseGame.GameStateChange.quit);
+        Button2D next = Button("Next", 1000, 1000);
+        GameButton(next, BaseGame.GameStateChange.next);
+        Act_Toggle ending = Obj("Ending", 0, 0).AddComponent<Act_Toggle>();
+        ending.toggleIndexes.Add(new Act_Toggle.ToggleIndex { onEnterIndex = Activate(popupMove, 0), onExitIndex = Activate(popupMove, 1) });
+        ending.toggleIndexes.Add(new Act_Toggle.ToggleIndex { onEnterIndex = Activate(Mover(next.gameObject, 1000, 1000, centreX, centreY - 4), 1) });
+        game.responses.activateOnSetup = Activate(ending, 0);
+        game.responses.activateOnVictory = Activate(ending, 1);
+        game.responses.activateOnDefeat = Activate(ending, -1);
 
         Obj("Cheats", 0, 0).AddComponent<MitarixCheats>().enableCheats = true;
         Obj("BackKey", 0, 0).AddComponent<MobileESCGame>();

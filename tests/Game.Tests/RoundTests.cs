@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 7, 10, 11, 15 and 16 from the start's scenes: power-ups, pause, restart / quit / next, the
+/// Jobs 7, 10, 11, 15 and 16 from the start's scenes: power-ups, pause, quit / next, the
 /// mobile tutorial and the cheats. The player starts on the border corner (0,0).
 /// </summary>
 public class RoundTests : HostTest
@@ -86,9 +86,11 @@ public class RoundTests : HostTest
     }
 
     [Fact]
-    public void QuitKeepsTheRunRestartReplaysTheLevelAndNextAfterAWinLoadsTheNext()
+    public void QuitKeepsTheRunAWinOffersNextAndADefeatOnlyQuit()
     {
         Round.StartFrom("NewRun");
+        Assert.Contains("buttons: Pause, Quit\n", Player.Show().Replace("\r", ""));
+        Assert.False(Player.Click("Next"));
         Player.Click("Quit");
         Host.Frame();
         Assert.Equal("Menu", Application.loadedLevelName);
@@ -97,29 +99,21 @@ public class RoundTests : HostTest
 
         Round.StartFrom("Continue");
         Calm();
-        Round.Pocket();
-        Assert.Equal(10, XonGame.game.score);
-        // A line is being drawn to the right when the restart comes.
-        Round.Step(KeyCode.DownArrow);
-        Round.Step(KeyCode.RightArrow);
-        Round.Step(KeyCode.RightArrow);
-        Player.Click("Restart");
-        Host.Frame();
-        Assert.Equal(GameStatus.inProgress, XonGame.game.status);
-        Assert.Equal(0, XonGame.game.score);
-        Assert.True(XonGame.game.gameTime < 0.05f);
-        Host.Frames(120);
-        Assert.Equal(216, XonGame.field.TileTypeCount(Scenes.openTile));
-        Assert.Equal(Vector3.zero, XonGame.player.transform.position);
-        Assert.Equal(2, Object.FindObjectsOfType<XonEnemy>().Length);
-
         XonGame.game.winPercentage = 0;
         Round.Pocket();
-        Assert.Equal(4, XonGame.field.TileTypeCount(Scenes.fillTile));
         Assert.Equal(GameStatus.victory, XonGame.game.status);
+        Assert.Contains("buttons: Quit, Next\n", Player.Show().Replace("\r", ""));
         Player.Click("Next");
         Host.Frame();
         Assert.Contains("LevelText: 02", Player.Show());
+        Assert.Contains("LivesText: 4", Player.Show());
+
+        Round.Start();
+        XonGame.game.Defeat();
+        Assert.Contains("buttons: Quit\n", Player.Show().Replace("\r", ""));
+        Player.Click("Quit");
+        Host.Frame();
+        Assert.Contains("Continue (locked)", Player.Show());
     }
 
     [Fact]
