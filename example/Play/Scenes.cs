@@ -235,7 +235,10 @@ public static class Scenes
         enemy.respawnTime = 1;
         enemy.score = 100;
         go.AddComponent<XonPlayerKill>();
-        go.AddComponent<XonFillInhibitor>();
+        // Fill inhibitors where the body covers, so that the pocket the enemy stands in stays open
+        // even with its centre on a wall's edge, where the wall hugger keeps it.
+        for (int i = 0; i < 4; i++)
+            Obj("Inhibitor", i < 2 ? -0.25f : 0.25f, i % 2 == 0 ? -0.25f : 0.25f, go.transform).AddComponent<XonFillInhibitor>();
         return enemy;
     }
 
@@ -304,13 +307,17 @@ public static class Scenes
         progress.goldColor = new Color(1, 0.8f, 0);
 
         // The texts' moves come first: each goes to its first point in its Start, before the UI's
-        // Start moves the announced one on.
-        Act_Move completed = Mover(Text("Completed", 0, 100, null, "GAME COMPLETED").gameObject, 0, 100, 0, 3);
+        // Start moves the announced one on. The score moves in with the completion text, beside it
+        // rather than in it, as a sprite text clears its children when it lays out.
+        GameObject completedGroup = Obj("CompletedGroup", 0, 100);
+        Text("Completed", 0, 100, completedGroup.transform, "GAME COMPLETED");
+        SpriteText completionScore = Text("CompletionScore", 0, 99, completedGroup.transform);
+        Act_Move completed = Mover(completedGroup, 0, 100, 0, 3);
         Act_Move gold = Mover(Text("GoldCompleted", 0, 100, null, "ALL GOLD").gameObject, 0, 100, 0, 3);
         MitarixGameCompletionUI completionUI = Obj("Completion", 0, 0).AddComponent<MitarixGameCompletionUI>();
         completionUI.onAnnounceCompletion = Activate(completed, 1);
         completionUI.onAnnounceGoldCompletion = Activate(gold, 1);
-        completionUI.completionScoreTexts.Add(Text("CompletionScore", 0, 100, completed.transform));
+        completionUI.completionScoreTexts.Add(completionScore);
     }
 
     /// <summary>A run button: its click activation (a move with no points, done at once) starts or continues the run.</summary>

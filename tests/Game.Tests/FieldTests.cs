@@ -98,6 +98,15 @@ public class FieldTests : HostTest
         // 300 frames at 3 tiles/s go round a corner of the 18x12 ring.
         Vector3 moved = hugger.transform.position - huggerStart;
         Assert.True(Mathf.Abs(moved.x) > 1 && Mathf.Abs(moved.y) > 1);
+
+        // Stopped on the left wall's edge, the hugger keeps the pocket it stands in open.
+        Round.ParkEnemies(10, -6);
+        hugger.transform.position = new Vector3(0.5f, -8.2f, 0);
+        Round.Go(KeyCode.RightArrow, 4, 0);
+        Round.Go(KeyCode.DownArrow, 4, 13);
+        Host.Frames(10);
+        Assert.Equal(Scenes.openTile, XonGame.field.GetTile(1, 8).occupiedBy.original);
+        Assert.False(hugger.dead);
     }
 
     [Fact]
