@@ -20,13 +20,10 @@ namespace ItemsInventory {
         public SpriteText shopAmountText; 
         public SpriteText playerAmountText;
 
-        /// <summary>
-        /// Cleared on awake; nothing here sets it again.
-        /// </summary>
         protected override void ButtonResponseAwake() {
             base.ButtonResponseAwake();
 
-            originalBaseSprite = null;
+            originalBaseSprite = GetComponent<SpriteRenderer>().sprite;
         }
 
         public void InitShopButton(ItemShop shop, int index) {
@@ -35,11 +32,18 @@ namespace ItemsInventory {
         }
 
         /// <summary>
-        /// Only stores the slots for the hover handlers; no sprites or texts are redrawn here.
+        /// Stores the slots for the hover handlers and draws them; an emptied slot shows no icon or price.
         /// </summary>
         public void UpdateButton(Inventory.ItemSlot shopSlot, Inventory.ItemSlot playerSlot) {
             this.shopSlot = shopSlot;
             this.playerSlot = playerSlot;
+
+            ShopItem item = shopSlot.item as ShopItem;
+            iconRenderer.sprite = item != null ? item.icon : null;
+            priceText.text = item != null ? item.value.ToString() : "";
+            shopAmountText.text = shopSlot.count.ToString();
+            playerAmountText.text = playerSlot != null ? playerSlot.count.ToString() : "0";
+            GetComponent<SpriteRenderer>().sprite = shopSlot.count > 0 ? originalBaseSprite : boughtButtonSprite;
         }
 
         public void ShowButton() {

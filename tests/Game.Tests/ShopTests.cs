@@ -12,7 +12,8 @@ public class ShopTests : HostTest
         public override bool Consume() { return true; }
     }
 
-    readonly Sprite potionInfo = new Sprite("potionInfo", 64, 64);
+    readonly Sprite potionInfo = new Sprite("potionInfo", 64, 64), potionIcon = new Sprite("potionIcon", 32, 32);
+    readonly Sprite slotSprite = new Sprite("slot", 96, 96), soldSprite = new Sprite("sold", 96, 96);
     readonly ShopItem potion, bomb;
     int room = 1;
     bool starterItems;
@@ -28,6 +29,7 @@ public class ShopTests : HostTest
             ItemDescription_Sprite description = potion.gameObject.AddComponent<ItemDescription_Sprite>();
             description.descriptionSprite = potionInfo;
             potion.itemDescription = description;
+            potion.icon = potionIcon;
             bomb = new GameObject("Bomb").AddComponent<ShopItem>();
         }
         AddScene();
@@ -67,16 +69,46 @@ public class ShopTests : HostTest
             ItemDescriptionShow_Sprite show = info.gameObject.AddComponent<ItemDescriptionShow_Sprite>();
             show.descriptionRenderer = info;
             shop.descriptionShow = show;
+            SpriteTextData font = new GameObject("Font").AddComponent<SpriteTextData>();
+            font.lineDatas = new SpriteTextData.LineData[0];
             for (int i = 0; i < 2; i++)
             {
                 GameObject button = new GameObject("Slot" + i);
                 button.transform.position = new Vector3(i * 3 - 1.5f, 0, 0);
                 button.AddComponent<BoxCollider2D>();
+                button.AddComponent<SpriteRenderer>().sprite = slotSprite;
                 button.AddComponent<Button2D>();
-                shop.shopButtons.Add(button.AddComponent<ShopButton>());
+                ShopButton shopButton = button.AddComponent<ShopButton>();
+                shopButton.boughtButtonSprite = soldSprite;
+                shopButton.iconRenderer = new GameObject("Icon").AddComponent<SpriteRenderer>();
+                shopButton.iconRenderer.transform.parent = button.transform;
+                shopButton.priceText = Text(button, font);
+                shopButton.shopAmountText = Text(button, font);
+                shopButton.playerAmountText = Text(button, font);
+                shop.shopButtons.Add(shopButton);
             }
             consumer = new GameObject("Consumer").AddComponent<ItemConsumer>();
         });
+    }
+
+    static SpriteText Text(GameObject button, SpriteTextData font)
+    {
+        GameObject go = new GameObject("Text");
+        go.transform.parent = button.transform;
+        SpriteText text = go.AddComponent<SpriteText>();
+        text.spriteTextData = font;
+        text.charRenderer = go.AddComponent<SpriteRenderer>();
+        text.text = "";
+        return text;
+    }
+
+    // What a shop button shows: its sprite|icon|price|shop's count|player's count.
+    string Shown(int slot)
+    {
+        ShopButton button = shop.shopButtons[slot];
+        Sprite icon = button.iconRenderer.sprite;
+        return string.Join("|", button.GetComponent<SpriteRenderer>().sprite.name, icon != null ? icon.name : "",
+            button.priceText.text, button.shopAmountText.text, button.playerAmountText.text);
     }
 
     static void Load()
@@ -108,6 +140,7 @@ public class ShopTests : HostTest
         consumer.ConsumeItems();
         Load();
         int p = Slot<Potion>(), b = Slot<ShopItem>();
+        Assert.Equal("slot|potionIcon|5|1|0", Shown(p));
 
         Point(p);
         Host.Frame();
@@ -120,6 +153,7 @@ public class ShopTests : HostTest
         Player.Click("Slot" + p);
         Assert.Equal(7, PlayerData.playerData.money);
         Assert.Equal(1, Bag.FindItemSlotMatching(potion).count);
+        Assert.Equal("sold|||0|1", Shown(p));
         // The bomb is affordable at 6, but the bag's one slot is taken: nothing changes.
         Player.Click("Slot" + b);
         Assert.Equal(7, PlayerData.playerData.money);
