@@ -152,8 +152,9 @@ public class SpriteText : MonoBehaviour {
 	public void AddCharacter(char c) {
 		// Characters past the last allowed line are dropped.
 		if(currentLine < lineCount) {
-			// A space at the start of a line takes a slot but draws nothing and does not advance.
+			// A space at the start of a line takes a slot and its renderer, but draws nothing and does not advance.
 			if(workingX == 0 && c == ' ') {
+				if(textLength >= textSprites.Count) { AddSpriteRenderer(); }
 				textLength++;
 				return;
 			}

@@ -70,7 +70,8 @@ public class SpriteTextTests : HostTest
         Load(() =>
         {
             right = Text("Right", "AAB", SpriteText.Alignment.right, 1, 100, Vector2.zero);
-            centre = Text("Centre", "AAB", SpriteText.Alignment.centre, 1, 100, Vector2.zero);
+            // A leading space takes a slot and no room.
+            centre = Text("Centre", " AAB", SpriteText.Alignment.centre, 1, 100, Vector2.zero);
         });
         Assert.Equal(new List<string> { "A(-20.0, 0.0, 0.0)", "A(-10.0, 0.0, 0.0)", "B(0.0, 0.0, 0.0)" }, Drawn(right));
         Assert.Equal(new List<string> { "A(-10.0, 0.0, 0.0)", "A(0.0, 0.0, 0.0)", "B(10.0, 0.0, 0.0)" }, Drawn(centre));
