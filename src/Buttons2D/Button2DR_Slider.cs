@@ -47,6 +47,8 @@ namespace Buttons2D {
                 switch(platform) {
                     // PC Mode
                     case PlatformType.PC:
+                        // A release off the button sends no OnLeftClickUp.
+                        sliding = !Input.GetMouseButtonUp(0);
                         if(Button2DManager.manager.mousePos.Count > 0) {
                             pointToCheck = (Vector3)Button2DManager.manager.mousePos[0];
                         }

@@ -243,10 +243,14 @@ public class ButtonTests : HostTest
         Host.mousePosition = At(-1, 0.4f);
         Host.Frame();
         Assert.Equal(new Vector3(-1, 0, 0), handle.position);
-        Mouse(false);
-        Host.mousePosition = At(1.5f, 0);
+        // Held past the end and off the button, it stays at the end; it stops at the release.
+        Host.mousePosition = At(3, 0);
         Host.Frames(3);
-        Assert.Equal(0.25f, slider.sliderPercentage, 4);
+        Assert.Equal(1, slider.sliderPercentage, 4);
+        Mouse(false);
+        Host.mousePosition = At(-1, 0);
+        Host.Frames(3);
+        Assert.Equal(1, slider.sliderPercentage, 4);
 
         Application.platform = RuntimePlatform.IPhonePlayer;
         Touch(0.5f, 0, TouchPhase.Began);
