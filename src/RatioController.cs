@@ -38,7 +38,7 @@ public class RatioController : MonoBehaviour
         defaultOrthoSize = gameplayCam.orthographicSize;
 
         // Where does the gameplay cam think "Top" is?
-        screenVertical = gameplayCam.ScreenToWorldPoint(new Vector3(0, Screen.height, 0)).y;
+        screenVertical = gameplayCam.ScreenToWorldPoint(new Vector3(0, Screen.height, 0)).y - gameplayCam.transform.position.y;
 
         ToggleRatioObjects();
     }
@@ -133,7 +133,7 @@ public class RatioController : MonoBehaviour
             float gameTopDistance = gameTopPoint.localPosition.y * (expandedScreenRatio - 1);
 
             float distanceFromCenter = gameTopPoint.localPosition.y + gameTopDistance;
-            // screenVertical is the world top seen by the default camera in Start. With 5 / 4 the
+            // screenVertical is the top's height above the default camera in Start. With 5 / 4 the
             // ortho size grows by 25%.
             float percFromCenter = distanceFromCenter / screenVertical;
 

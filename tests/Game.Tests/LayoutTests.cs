@@ -12,8 +12,11 @@ public class LayoutTests : HostTest
         return t;
     }
 
-    [Fact]
-    public void RatioSwitchesObjectsAndCameraAndTheAlignedEdgeFollows()
+    // The second run is the same scene moved by (2, 1): the top points hang under the mid point.
+    [Theory]
+    [InlineData(0, 0)]
+    [InlineData(2, 1)]
+    public void RatioSwitchesObjectsAndCameraAndTheAlignedEdgeFollows(float x, float y)
     {
         GameObject tall = null, wide = null;
         Camera cam = null;
@@ -25,16 +28,18 @@ public class LayoutTests : HostTest
             ratio.higherObjects.Add(tall = new GameObject("TallFrame"));
             ratio.lowerObjects.Add(wide = new GameObject("WideFrame"));
             cam = new GameObject("Camera").AddComponent<Camera>();
-            cam.transform.position = new Vector3(0, 0, -10);
+            cam.transform.position = new Vector3(x, y, -10);
             AutoResolution auto = cam.gameObject.AddComponent<AutoResolution>();
             auto.useCamera = cam;
-            auto.minimumPoint = Point("FieldCorner", 8, 3);
+            auto.minimumPoint = Point("FieldCorner", x + 8, y + 3);
             ratio.gameplayCam = cam;
-            ratio.camMidPoint = Point("CamMid", 0, 0, -10);
-            ratio.gameTopPoint = Point("GameTop", 0, 5);
-            ratio.topBorderPoint = Point("TopBorder", 0, 4);
-            ratio.topPoint = Point("Top", 0, 6);
-            header = Point("Header", 2, 0);
+            ratio.camMidPoint = Point("CamMid", x, y, -10);
+            ratio.gameTopPoint = Point("GameTop", x, y + 5);
+            ratio.gameTopPoint.parent = ratio.camMidPoint;
+            ratio.topBorderPoint = Point("TopBorder", x, y + 4);
+            ratio.topPoint = Point("Top", x, y + 6);
+            ratio.topPoint.parent = ratio.camMidPoint;
+            header = Point("Header", x + 2, y);
             ScreenAlign align = header.gameObject.AddComponent<ScreenAlign>();
             align.alignCam = cam;
             align.alignTo = ScreenAlign.AlignTo.top;
@@ -46,8 +51,8 @@ public class LayoutTests : HostTest
         Assert.True(tall.activeSelf);
         Assert.False(wide.activeSelf);
         Assert.Equal(6, cam.orthographicSize, 3);
-        Assert.Equal(1, cam.transform.position.y, 3);
-        Assert.Equal(new Vector3(2, 7, 0), header.position);
+        Assert.Equal(y + 1, cam.transform.position.y, 3);
+        Assert.Equal(new Vector3(x + 2, y + 7, 0), header.position);
 
         Screen.width = 1280;
         Screen.height = 720;
@@ -56,8 +61,8 @@ public class LayoutTests : HostTest
         Assert.False(tall.activeSelf);
         Assert.True(wide.activeSelf);
         Assert.Equal(4.5f, cam.orthographicSize, 3);
-        Assert.Equal(0, cam.transform.position.y, 3);
-        Assert.Equal(4.5f, header.position.y, 3);
+        Assert.Equal(y, cam.transform.position.y, 3);
+        Assert.Equal(y + 4.5f, header.position.y, 3);
 
         Screen.height = 640;
         Host.Frame();
@@ -68,7 +73,7 @@ public class LayoutTests : HostTest
         Host.Frame();
         Assert.True(tall.activeSelf);
         Assert.Equal(6, cam.orthographicSize, 3);
-        Assert.Equal(7, header.position.y, 3);
+        Assert.Equal(y + 7, header.position.y, 3);
     }
 
     [Fact]
