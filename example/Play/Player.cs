@@ -39,6 +39,45 @@ public static class Player
         return true;
     }
 
+    static bool fingerDown;
+    static Vector2 finger;
+
+    /// <summary>
+    /// A finger swipes the named way (left, right, up or down) past the player's swipe distance and
+    /// stays down until lifted; a finger not yet down touches down mid-screen first, for a frame.
+    /// </summary>
+    public static bool Swipe(string way)
+    {
+        TiledPlayerInput input = Object.FindObjectOfType<TiledPlayerInput>();
+        Vector2 step;
+        switch (way)
+        {
+            case "left": step = new Vector2(-1, 0); break;
+            case "right": step = new Vector2(1, 0); break;
+            case "up": step = new Vector2(0, 1); break;
+            case "down": step = new Vector2(0, -1); break;
+            default: return false;
+        }
+        if (input == null)
+            return false;
+        if (!fingerDown)
+        {
+            fingerDown = true;
+            finger = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            Host.HoldFinger(finger);
+            Host.Frame();
+        }
+        finger = finger + step * (input.swipeDistance + 1);
+        Host.HoldFinger(finger);
+        return true;
+    }
+
+    public static void Lift()
+    {
+        fingerDown = false;
+        Host.LiftFinger();
+    }
+
     static bool Visible(Transform t, Camera camera)
     {
         Vector3 d = t.position - camera.transform.position;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The start: does the host's part of Unity's player. It registers the game's scenes, loads "Menu" and
 /// runs frames on commands read a line at a time from standard input:
-///   frames N | press KEY | release KEY | click NAME | show | quit
+///   frames N | press KEY | release KEY | click NAME | swipe DIR | lift | show | quit
 /// "--platform NAME" sets Application.platform (a RuntimePlatform name; a desktop player by default).
 /// Progress is kept in the PlayerPrefs file (PLAYERPREFS_FILE, playerprefs.txt by default).
 /// </summary>
@@ -64,6 +64,13 @@ public static class Program
                 if (!Player.Click(argument))
                     Console.WriteLine("nothing named " + argument + " on screen");
                 break;
+            case "swipe":
+                if (!Player.Swipe(argument))
+                    Console.WriteLine("swipe takes left, right, up or down, with a player on screen");
+                break;
+            case "lift":
+                Player.Lift();
+                break;
             case "show":
                 Console.Write(Player.Show());
                 break;
@@ -71,7 +78,7 @@ public static class Program
                 Host.quitRequested = true;
                 break;
             default:
-                Console.WriteLine("commands: frames N, press KEY, release KEY, click NAME, show, quit");
+                Console.WriteLine("commands: frames N, press KEY, release KEY, click NAME, swipe DIR, lift, show, quit");
                 break;
         }
     }

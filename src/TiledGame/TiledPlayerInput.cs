@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 namespace TiledGame
 {
@@ -17,6 +16,11 @@ namespace TiledGame
         protected TileSnapMotion motion;
         protected Vector2 swipeStart;
         protected direction swipeDirection;
+        /// <summary>
+        /// Whether the first finger's touch may swipe: its start was seen, outside every
+        /// InputPreventionArea.
+        /// </summary>
+        protected bool swipeAllowed;
 
         // Looked up in Start, so the motion may be added to the object after this component.
         void Start()
@@ -24,10 +28,12 @@ namespace TiledGame
             motion = GetComponent<TileSnapMotion>();
         }
 
+        // The swipe is followed while input is not allowed too, so that no touch's start goes unseen.
         void Update()
         {
+            direction held = (GameUtility.GetPlatform() == PlatformType.Mobile) ? SwipeDirection() : KeyDirection();
             if (InputAllowed())
-                motion.SetDirection((GameUtility.GetPlatform() == PlatformType.Mobile) ? SwipeDirection() : KeyDirection());
+                motion.SetDirection(held);
         }
 
         public virtual bool InputAllowed()
@@ -54,12 +60,16 @@ namespace TiledGame
 
         /// <summary>
         /// The direction of the first finger's last swipe, kept while it stays down; each swipe
-        /// re-anchors, so a new swipe can turn without lifting the finger.
+        /// re-anchors, so a new swipe can turn without lifting the finger. A touch whose start was
+        /// not seen, or that began on an InputPreventionArea, is no swipe until it lifts.
         /// </summary>
         protected direction SwipeDirection()
         {
             if (Input.touches.Length == 0)
+            {
+                swipeAllowed = false;
                 return direction.none;
+            }
 
             Touch touch = Input.touches[0];
 
@@ -67,7 +77,11 @@ namespace TiledGame
             {
                 swipeStart = touch.position;
                 swipeDirection = direction.none;
+                swipeAllowed = !InPreventionArea(touch.position);
             }
+
+            if (!swipeAllowed)
+                return direction.none;
 
             Vector2 swipe = touch.position - swipeStart;
 
@@ -82,6 +96,20 @@ namespace TiledGame
             }
 
             return swipeDirection;
+        }
+
+        protected bool InPreventionArea(Vector2 screenPosition)
+        {
+            if (InputPreventionArea.areas != null)
+            {
+                Vector2 point = Camera.main.ScreenToWorldPoint(screenPosition);
+                foreach (InputPreventionArea area in InputPreventionArea.areas)
+                {
+                    if (area.preventionArea.OverlapPoint(point))
+                        return true;
+                }
+            }
+            return false;
         }
     }
 }

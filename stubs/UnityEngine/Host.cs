@@ -82,6 +82,18 @@ namespace UnityEngine
             Input.frameTouches = touches;
         }
 
+        /// <summary>A finger held on the screen at this place from the next frame on, until lifted.</summary>
+        public static void HoldFinger(Vector2 position)
+        {
+            Input.fingerWanted = true;
+            Input.fingerWantedAt = position;
+        }
+
+        public static void LiftFinger()
+        {
+            Input.fingerWanted = false;
+        }
+
         /// <summary>An axis value for the next frame only, such as "Mouse ScrollWheel".</summary>
         public static void SetAxis(string axisName, float value)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (4.x API): keyboard, mouse and touch input, fed per frame by the host
-// (Host.SetKey, Host.SetMouseButton, Host.mousePosition, Host.SetTouches, Host.SetAxis).
+// (Host.SetKey, Host.SetMouseButton, Host.mousePosition, Host.SetTouches, Host.HoldFinger, Host.SetAxis).
 // Not Unity's code: a plain host written from what the scripts call.
 using System.Collections.Generic;
 
@@ -48,13 +48,27 @@ namespace UnityEngine
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static Touch[] frameTouches = new Touch[0];
         internal static Vector3 pointer;
+        internal static bool fingerWanted;
+        internal static Vector2 fingerWantedAt;
+        static bool fingerDown;
+        static Vector2 fingerAt;
 
         /// <summary>
-        /// Takes what the host fed since the last frame as this frame's state. A finger on the screen
-        /// also works the left mouse button at its place, as Unity simulates the mouse with touches.
+        /// Takes what the host fed since the last frame as this frame's state. A held finger is this
+        /// frame's touch unless the host set the touches: it begins, moves or stays, and ends once
+        /// lifted. A finger on the screen also works the left mouse button at its place, as Unity
+        /// simulates the mouse with touches.
         /// </summary>
         internal static void BeginFrame()
         {
+            if (frameTouches.Length == 0 && (fingerWanted || fingerDown))
+            {
+                TouchPhase phase = !fingerWanted ? TouchPhase.Ended : !fingerDown ? TouchPhase.Began : !fingerWantedAt.Equals(fingerAt) ? TouchPhase.Moved : TouchPhase.Stationary;
+                Vector2 at = fingerWanted ? fingerWantedAt : fingerAt;
+                frameTouches = new Touch[] { new Touch(0, at, phase, fingerDown ? at - fingerAt : Vector2.zero) };
+                fingerDown = fingerWanted;
+                fingerAt = at;
+            }
             lastKeys = heldKeys;
             heldKeys = new HashSet<KeyCode>(wantedKeys);
             for (int b = 0; b < heldButtons.Length; b++)
@@ -79,6 +93,7 @@ namespace UnityEngine
             axes.Clear();
             frameTouches = new Touch[0];
             pointer = Vector3.zero;
+            fingerWanted = fingerDown = false;
         }
 
         public static bool GetKey(KeyCode key) { return heldKeys.Contains(key); }

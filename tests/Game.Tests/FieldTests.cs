@@ -1,10 +1,11 @@
 using GameStuff;
+using TiledGame;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 2-6: the field and the round, drawing and filling, the win percentage, the enemies, death
-/// and lives; then the line's destruction cascade. The player starts on the border corner (0,0).
+/// Jobs 2-6: the field and the round, drawing and filling (with swipes on a phone), the win
+/// percentage, the enemies, death and lives; then the line's destruction cascade. The player starts on the border corner (0,0).
 /// </summary>
 public class FieldTests : HostTest
 {
@@ -48,6 +49,59 @@ public class FieldTests : HostTest
         Assert.Contains("Score: 696", Player.Show());
         Assert.Contains("PercentText: 16/80%", Player.Show());
         Assert.Equal(new Vector3(3, -13, 0), XonGame.player.transform.position);
+    }
+
+    [Fact]
+    public void OnMobileSwipesDrawTheLineAndTheTapThatStartsTheRoundMovesNobody()
+    {
+        Application.platform = RuntimePlatform.Android;
+        Round.OpenMenu();
+        Player.Click("NewRun");
+        Host.Frames(30);
+        Player.Click("PressStart");
+        Host.Frames(20);
+        Assert.Equal(GameStatus.inProgress, XonGame.game.status);
+        Assert.Equal(Vector3.zero, XonGame.player.transform.position);
+
+        Round.ParkEnemies(10, -6);
+        SwipeTo("right", 2, 0);
+        SwipeTo("down", 2, 2);
+        SwipeTo("left", 0, 2);
+        Player.Lift();
+        Host.Frames(10);
+        Assert.Equal(4, XonGame.field.TileTypeCount(Scenes.fillTile));
+    }
+
+    [Fact]
+    public void ASwipeBegunOnAnInputPreventionAreaDoesNotSteer()
+    {
+        Application.platform = RuntimePlatform.Android;
+        Round.OpenMenu();
+        Player.Click("NewRun");
+        Round.Start();
+        // An area over the middle of the screen, where the swipe's finger comes down.
+        GameObject area = new GameObject("Area");
+        area.transform.position = Camera.main.transform.position;
+        area.AddComponent<BoxCollider2D>().size = new Vector2(4, 4);
+        area.AddComponent<InputPreventionArea>().preventionArea = area.GetComponent<BoxCollider2D>();
+
+        Player.Swipe("right");
+        Host.Frames(20);
+        Player.Lift();
+        Assert.Equal(Vector3.zero, XonGame.player.transform.position);
+    }
+
+    /// <summary>Swipes the named way and holds the finger there until the player heads for spot (x, y).</summary>
+    static void SwipeTo(string way, int x, int y)
+    {
+        Player.Swipe(way);
+        for (int i = 0; i < 100; i++)
+        {
+            Host.Frame();
+            TileSnapMotion motion = XonGame.player.motion;
+            if (motion.targetSpot != null && motion.targetSpot.iX == x && motion.targetSpot.iY == y)
+                break;
+        }
     }
 
     [Fact]
