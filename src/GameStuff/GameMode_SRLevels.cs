@@ -80,13 +80,12 @@ namespace GameStuff
         }
 
         /// <summary>
-        /// Banks the last level's score and time, then ends the run so the final totals land in
-        /// lastScore and lastTime.
+        /// The last level was banked at its win; ends the run so the final totals land in lastScore
+        /// and lastTime.
         /// </summary>
         protected virtual void CompleteGameFromLevel()
         {
             announceGameCompletion = true;
-            SyncMetaToGame(true);
             EndPlaythrough();
             if (playthroughIsGameMode) {
                 ExitGameMode();

@@ -219,13 +219,13 @@ namespace GameStuff
 
         protected virtual void LoadCurrentPlaythrough()
         {
-            // The "Li" key marks that a save exists; without it every field keeps its default.
+            highIndex = PlayerPrefs.GetInt(persistanceKey+"Hi",0);
+            highScore = PlayerPrefs.GetInt(persistanceKey+"Hs",0);
+
+            // The "Li" key marks a saved run; without it the run's fields keep their defaults.
             if (PlayerPrefs.HasKey(persistanceKey+"Li")) {
                 levelIndex = PlayerPrefs.GetInt(persistanceKey+"Li",0);
                 score = PlayerPrefs.GetInt(persistanceKey+"Sc",0);
-
-                highIndex = PlayerPrefs.GetInt(persistanceKey+"Hi",0);
-                highScore = PlayerPrefs.GetInt(persistanceKey+"Hs",0);
 
                 totalGameTime = PlayerPrefs.GetFloat(persistanceKey+"Gt",0f);
 
@@ -233,17 +233,17 @@ namespace GameStuff
             }
         }
         /// <summary>
-        /// Progress fields are written only for a kept, active run; the "Pa" flag is always written
-        /// so a finished run is not resumed.
+        /// Progress fields are written only for a kept, active run; the high index and score and the
+        /// "Pa" flag are always written, so a finished run keeps its high score and is not resumed.
         /// </summary>
         protected virtual void SaveCurrentPlaythrough()
         {
+            PlayerPrefs.SetInt(persistanceKey+"Hi",highIndex);
+            PlayerPrefs.SetInt(persistanceKey+"Hs",highScore);
+
             if (keepPlaythroughActive && _playthroughActive) {
                 PlayerPrefs.SetInt(persistanceKey+"Li",levelIndex);
                 PlayerPrefs.SetInt(persistanceKey+"Sc",score);
-
-                PlayerPrefs.SetInt(persistanceKey+"Hi",highIndex);
-                PlayerPrefs.SetInt(persistanceKey+"Hs",highScore);
 
                 PlayerPrefs.SetFloat(persistanceKey+"Gt",totalGameTime);
             }

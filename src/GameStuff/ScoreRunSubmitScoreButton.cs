@@ -14,7 +14,7 @@ namespace GameStuff
         protected float checkInternetTimer = 0f;
         public float checkInternetTime = 3f;
 
-        protected bool canUnlock = false;
+        protected bool canUnlock = true;
 
         void Start()
         {

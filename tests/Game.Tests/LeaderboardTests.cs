@@ -39,7 +39,7 @@ public class LeaderboardTests : HostTest
     }
 
     [Fact]
-    public void OnMobileTheSubmitButtonIsLockedWhileOffline()
+    public void OnMobileTheSubmitButtonsAreLockedWhileOffline()
     {
         // A saved run's high score, not yet submitted.
         PlayerPrefs.SetInt("runLi", 0);
@@ -47,6 +47,9 @@ public class LeaderboardTests : HostTest
         Application.platform = RuntimePlatform.Android;
         Application.internetReachability = NetworkReachability.NotReachable;
         Round.OpenMenu();
+        Button2D runSubmit = new GameObject("SubmitRunScore").AddComponent<Button2D>();
+        runSubmit.gameObject.AddComponent<ScoreRunSubmitScoreButton>();
+        Host.Frame();
         Assert.Equal(500, BaseMetaGame.GetHighScore());
         Assert.True(Host.Find("SubmitScore").GetComponent<Button2D>().locked);
 
@@ -54,7 +57,9 @@ public class LeaderboardTests : HostTest
         Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
         Host.Frames(140);
         Assert.True(Host.Find("SubmitScore").GetComponent<Button2D>().locked);
+        Assert.True(runSubmit.locked);
         Host.Frames(20);
         Assert.False(Host.Find("SubmitScore").GetComponent<Button2D>().locked);
+        Assert.False(runSubmit.locked);
     }
 }

@@ -72,7 +72,7 @@ public class LevelProgressTests : HostTest
     }
 
     [Fact]
-    public void LosingTheLevelEndsTheRunAndSavesNoCompletion()
+    public void LosingTheLevelEndsTheRunSavesNoCompletionAndKeepsTheHighScore()
     {
         Round.OpenMenu();
         BaseMetaGame.GetGameModeType<GameMode_Mitarix>(0).startingLives = 0;
@@ -95,6 +95,12 @@ public class LevelProgressTests : HostTest
         Player.Click("Quit");
         Host.Frame();
         Assert.Contains("Continue (locked)", Player.Show());
+
+        // The run's high score is kept across a restart of the program.
+        Host.Shutdown();
+        Host.Reset();
+        Round.OpenMenu();
+        Assert.Contains("HighscoreText: 348", Player.Show());
     }
 
     [Fact]
