@@ -28,6 +28,7 @@ public class CampaignTests : HostTest
         Assert.True(Social.achievements.ContainsKey("completion"));
         Assert.False(Social.achievements.ContainsKey("gold_completion"));
         Assert.Contains("Completed: GAME COMPLETED", Player.Show());
+        Assert.Contains("CompletionScore: 10", Player.Show());
         Assert.Contains("HighscoreText: 10", Player.Show());
         Assert.DoesNotContain("ALL GOLD", Player.Show());
 
