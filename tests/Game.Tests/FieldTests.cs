@@ -5,7 +5,8 @@ using Xunit;
 
 /// <summary>
 /// Jobs 2-6: the field and the round, drawing and filling (with swipes on a phone), the win
-/// percentage, the enemies, death and lives; then the line's destruction cascade. The player starts on the border corner (0,0).
+/// percentage, the enemies, death and lives; then the line's destruction cascade. The player starts
+/// on the border corner (0,0).
 /// </summary>
 public class FieldTests : HostTest
 {
