@@ -1,5 +1,4 @@
 using GameStuff;
-using TiledGame;
 using UnityEngine;
 using Xunit;
 
@@ -96,13 +95,7 @@ public class FieldTests : HostTest
     static void SwipeTo(string way, int x, int y)
     {
         Player.Swipe(way);
-        for (int i = 0; i < 100; i++)
-        {
-            Host.Frame();
-            TileSnapMotion motion = XonGame.player.motion;
-            if (motion.targetSpot != null && motion.targetSpot.iX == x && motion.targetSpot.iY == y)
-                break;
-        }
+        Round.HeadFor(x, y);
     }
 
     [Fact]

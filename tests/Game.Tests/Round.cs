@@ -48,10 +48,17 @@ static class Round
         XonGame.enemySpawner.enemies[1].transform.position = new Vector3(18.5f, -10, 0);
     }
 
-    /// <summary>Holds the arrow key until the player heads for spot (x, y), at most 200 frames.</summary>
+    /// <summary>Holds the arrow key until the player heads for spot (x, y).</summary>
     public static void Go(KeyCode key, int x, int y)
     {
         Host.SetKey(key, true);
+        HeadFor(x, y);
+        Host.SetKey(key, false);
+    }
+
+    /// <summary>Runs frames until the player heads for spot (x, y) or dies, at most 200 frames.</summary>
+    public static void HeadFor(int x, int y)
+    {
         for (int i = 0; i < 200 && !XonGame.player.isDead; i++)
         {
             TileSpot target = XonGame.player.motion.targetSpot;
@@ -59,7 +66,6 @@ static class Round
                 break;
             Host.Frame();
         }
-        Host.SetKey(key, false);
     }
 
     /// <summary>Holds the arrow key until the player sets off to the next spot.</summary>
