@@ -307,17 +307,21 @@ public static class Scenes
         progress.goldColor = new Color(1, 0.8f, 0);
 
         // The texts' moves come first: each goes to its first point in its Start, before the UI's
-        // Start moves the announced one on. The score moves in with the completion text, beside it
+        // Start moves the announced one on. Each announcement's score moves in with its text, beside it
         // rather than in it, as a sprite text clears its children when it lays out.
         GameObject completedGroup = Obj("CompletedGroup", 0, 100);
         Text("Completed", 0, 100, completedGroup.transform, "GAME COMPLETED");
         SpriteText completionScore = Text("CompletionScore", 0, 99, completedGroup.transform);
         Act_Move completed = Mover(completedGroup, 0, 100, 0, 3);
-        Act_Move gold = Mover(Text("GoldCompleted", 0, 100, null, "ALL GOLD").gameObject, 0, 100, 0, 3);
+        GameObject goldGroup = Obj("GoldGroup", 0, 100);
+        Text("GoldCompleted", 0, 100, goldGroup.transform, "ALL GOLD");
+        SpriteText goldScore = Text("GoldCompletionScore", 0, 99, goldGroup.transform);
+        Act_Move gold = Mover(goldGroup, 0, 100, 0, 3);
         MitarixGameCompletionUI completionUI = Obj("Completion", 0, 0).AddComponent<MitarixGameCompletionUI>();
         completionUI.onAnnounceCompletion = Activate(completed, 1);
         completionUI.onAnnounceGoldCompletion = Activate(gold, 1);
         completionUI.completionScoreTexts.Add(completionScore);
+        completionUI.completionScoreTexts.Add(goldScore);
     }
 
     /// <summary>A run button: its click activation (a move with no points, done at once) starts or continues the run.</summary>

@@ -38,6 +38,8 @@ public class CampaignTests : HostTest
             WinAndGoNext();
         Assert.True(Social.achievements.ContainsKey("gold_completion"));
         Assert.Contains("GoldCompleted: ALL GOLD", Player.Show());
+        Assert.Contains("GoldCompletionScore: 50", Player.Show());
+        Assert.Contains("HighscoreText: 50", Player.Show());
         Assert.DoesNotContain("GAME COMPLETED", Player.Show());
 
         // Once: the menu shown again announces nothing.
@@ -45,6 +47,7 @@ public class CampaignTests : HostTest
         Host.Frame();
         Assert.DoesNotContain("COMPLETED", Player.Show());
         Assert.DoesNotContain("ALL GOLD", Player.Show());
+        Assert.DoesNotContain("CompletionScore", Player.Show());
     }
 
     [Fact]
