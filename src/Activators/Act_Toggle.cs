@@ -41,18 +41,19 @@ namespace Activators {
             if(!toggling && activeIndex != activationIndex && activationIndex >= -1 && activationIndex < toggleIndexes.Count) {
                 toggleCount = 1;
 
-                if(activeIndex >= 0 && activeIndex < toggleIndexes.Count) {
+                if(activeIndex >= 0 && activeIndex < toggleIndexes.Count && toggleIndexes[activeIndex].onExitIndex.activator != null) {
                     toggleCount++;
                     toggleIndexes[activeIndex].onExitIndex.Activate(OnDoneToggling);
                 }
 
-                if(activationIndex >= 0) {
+                if(activationIndex >= 0 && toggleIndexes[activationIndex].onEnterIndex.activator != null) {
                     toggleCount++;
                     toggleIndexes[activationIndex].onEnterIndex.Activate(OnDoneToggling);
                 }
                 activeIndex = activationIndex;
                 // OnDoneToggling counts the activations down and completes when all are done; the count
                 // starts at 1 for this start, so activations that complete at once can't finish it early.
+                // An activation with no activator never reports back, so it isn't counted.
                 toggling = true;
                 OnDoneToggling(this);
             } else if(!toggling) {

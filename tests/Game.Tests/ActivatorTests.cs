@@ -73,6 +73,8 @@ public class ActivatorTests : HostTest
                     onEnterIndex = new Activation { activator = tab, activationIndex = 1 },
                     onExitIndex = new Activation { activator = tab, activationIndex = 0 }
                 });
+            // Tab D slides tab A in and has no exit: the scene leaves it an activation with no activator.
+            tabs.toggleIndexes.Add(new Act_Toggle.ToggleIndex { onEnterIndex = new Activation { activator = fast, activationIndex = 1 } });
         });
         int done = 0;
         new Activation { activator = tabs, activationIndex = 0 }.Activate(a => done++);
@@ -101,6 +103,12 @@ public class ActivatorTests : HostTest
         new Activation { activator = tabs, activationIndex = -1 }.Activate(a => done++);
         Assert.Equal(0, instant.transform.position.x);
         Assert.Equal(4, done);
+
+        // Closing tab D has no exit to wait on, so it reports at once.
+        new Activation { activator = tabs, activationIndex = 3 }.Activate(a => done++);
+        Host.Frames(2);
+        new Activation { activator = tabs, activationIndex = -1 }.Activate(a => done++);
+        Assert.Equal(6, done);
     }
 
     [Fact]
