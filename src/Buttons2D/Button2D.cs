@@ -227,6 +227,7 @@ namespace Buttons2D {
                 hoveringOver = 0;
 
                 OnLeftClickUp();
+                OnHoverOff();
             }
         }
 

@@ -70,9 +70,12 @@ namespace Buttons2D {
 				buttons = new List<Button2D>();
 			}
 
-			// Ignores buttons already queued or registered.
+			// Ignores buttons already queued or registered; a queued removal is taken back.
 			if(!addButtons.Contains(button) && !buttons.Contains(button)) {
 				addButtons.Add(button);
+			}
+			if(removeButtons != null) {
+				removeButtons.Remove(button);
 			}
 		}
 	

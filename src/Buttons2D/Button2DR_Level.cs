@@ -22,7 +22,7 @@ namespace Buttons2D
 			if( setting == UseSetting.level )
 			{
 				GameLevels.Level levelData = GameLevels.LevelManager.manager.GetLevel(index);
-				if( !levelData.unlocked )
+				if( levelData != null && !levelData.unlocked )
 					button.locked = true;
 			}
 		}

@@ -119,6 +119,13 @@ public class ButtonTests : HostTest
         front.gameObject.SetActive(false);
         Mouse(true);
         Assert.True(back.clicked);
+        Mouse(false);
+
+        // Taken off and put back before the next frame, it still takes the click.
+        Button2DManager.RemoveButton(back);
+        Button2DManager.AddButton(back);
+        Mouse(true);
+        Assert.True(back.clicked);
     }
 
     [Fact]
@@ -214,9 +221,12 @@ public class ButtonTests : HostTest
         Assert.False(play.clicked);
         Assert.False(other.locked);
 
+        // Lifted over the button, the finger ends its hover too.
+        play.GetComponent<Button2DR_Activator>().activateOnHoverOff.activator = Locker(play);
         Touch(0, 0, TouchPhase.Began);
         Touch(0.5f, 0.2f, TouchPhase.Ended);
         Assert.True(other.locked);
+        Assert.True(play.locked);
     }
 
     [Fact]
