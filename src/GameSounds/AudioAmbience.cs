@@ -124,7 +124,7 @@ namespace GameSounds
 			{
 				// Ignores main volume; that only triggers a refresh through the link made in
 				// InitAmbience.
-				ambientAudio.volume = originalSourceVolume * ambienceVolumeMult * volumeGroup.volume;
+				ambientAudio.volume = originalSourceVolume * ambienceVolumeMult * (volumeGroup != null ? volumeGroup.volume : 1);
 			}
 		}
 		

@@ -24,6 +24,7 @@ namespace GameSounds
 			// Setting the base volume applies it right away.
 			set
 			{
+				InitializeAudioSource();
 				originalVolume = value;
 				
 				VolumeChanged();
@@ -34,10 +35,7 @@ namespace GameSounds
 		{
 			get
 			{
-				if (source == null)
-				{
-					source = audio;
-				}
+				InitializeAudioSource();
 				
 				return source;
 			}
@@ -71,8 +69,8 @@ namespace GameSounds
 		
 		public virtual void VolumeChanged()
 		{
-			// With no GameSoundManager the volume is left as it is.
-			if (GameSoundManager.gameSounds != null)
+			// With no GameSoundManager or no audio source the volume is left as it is.
+			if (GameSoundManager.gameSounds != null && source != null)
 			{
 				source.volume = originalVolume * GameSoundManager.gameSounds.mainVolume;
 				

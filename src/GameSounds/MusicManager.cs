@@ -104,9 +104,10 @@ namespace GameSounds
 			// Already playing?
 			if (musicPlayers.Count > 0)
 			{
-				// The same clip as the newest track does not restart it.
+				// The same clip as the newest track does not restart it, but calls off a fade-out.
 				if (musicPlayers[0].audioSource.clip == playMusic.soundPlayData.clip)
 				{
+					stoppingAll = false;
 					return;
 				}
 			}
@@ -115,7 +116,12 @@ namespace GameSounds
 			stoppingAll = false;
 			
 			// New music
-			GameSoundPlayer newPlayer = GameSoundManager.PlaySound( playMusic, Vector3.zero );
+			GameSoundPlayer newPlayer = playMusic.Play();
+			// No free player, or no GameSoundManager: the music is dropped.
+			if (newPlayer == null)
+			{
+				return;
+			}
 			newPlayer.audioSource.dopplerLevel = 0;
 			newPlayer.audioSource.pan = 0;
 			// The source is made fully 2D so music is heard the same everywhere.
@@ -124,6 +130,10 @@ namespace GameSounds
 			newPlayer.audioSource.maxDistance = float.MaxValue;
 			
 			newPlayer.audioSource.volume *= volume;
+			if (musicGroup != null)
+			{
+				newPlayer.audioSource.volume *= musicGroup.volume;
+			}
 			
 			// Index 0 is always the newest track; the others fade out.
 			musicPlayers.Insert(0, newPlayer);
@@ -180,6 +190,9 @@ namespace GameSounds
 		
 		protected void MusicUpdate()
 		{
+			// A non-looping track that has ended has freed its player to the pool.
+			musicPlayers.RemoveAll(p => p.gameObject.activeSelf == false);
+			
 			// Moves volume toward desiredVolume at volumeFlow per second, e.g. 2 takes 0.5 s from
 			// 1 to 0.
 			if (volume != desiredVolume)

@@ -183,8 +183,43 @@ public class SoundTests : HostTest
         playB.Activate(0, null);
         Assert.Single(manager.soundPlayerPool, p => p.gameObject.activeSelf);
         MusicManager.StopMusic();
+        Host.Frames(10);
+        playB.Activate(0, null);
+        Host.Frames(55);
+        Assert.Equal(1, b.audioSource.volume);
+        MusicManager.StopMusic();
         Host.Frames(55);
         Assert.False(b.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void MusicPlaysARandomTrackAtItsGroupVolumeSkipsAFullPoolAndLetsGoOfAnEndedTrack()
+    {
+        GameSound_Random jingle = null;
+        GameSound_Single engine = null;
+        Host.AddScene("Game", () =>
+        {
+            Scene(1, 1);
+            new GameObject("Music").AddComponent<MusicManager>().musicGroup = Group("Music", 0.5f, null);
+            GameObject go = new GameObject("Jingle");
+            jingle = go.AddComponent<GameSound_Random>();
+            Set(jingle, "_soundPlayData", go.AddComponent<AudioSource>());
+            Set(jingle, "possibleSounds", new List<GameSound_Random.randomSound>
+            {
+                new GameSound_Random.randomSound { clip = new AudioClip("jingle", 0.1f), chanceMult = 1 },
+            });
+            engine = Sound("engine", 1, 1, null, true);
+        });
+        Host.LoadLevel("Game");
+
+        MusicManager.PlayMusic(jingle, true);
+        GameSoundPlayer player = Playing("jingle");
+        Assert.Equal(0.5f, player.audioSource.volume, 4);
+        MusicManager.PlayMusic(Sound("theme", 10, 1, null, true), true);
+        Host.Frames(10);
+        Assert.Same(player, engine.Play());
+        MusicManager.StopMusic(true);
+        Assert.True(player.audioSource.isPlaying);
     }
 
     [Fact]
@@ -233,6 +268,43 @@ public class SoundTests : HostTest
         Assert.Equal(0, wind.volume);
         Host.Frames(20);
         Assert.False(player.activeSelf);
+    }
+
+    [Fact]
+    public void AmbienceWithoutAGroupPlaysAtItsSourceVolumeAndLevel()
+    {
+        AudioSource wind = null;
+        Host.AddScene("Game", () =>
+        {
+            Scene(1, 1);
+            GameObject go = new GameObject("Ambience");
+            wind = go.AddComponent<AudioSource>();
+            wind.volume = 0.8f;
+            go.AddComponent<AudioAmbience>().volumeOptions.Add(0.5f);
+        });
+        Host.LoadLevel("Game");
+        Host.Frame();
+        Assert.Equal(0.4f, wind.volume, 4);
+    }
+
+    [Fact]
+    public void SoundAdjustorKeepsItsBaseVolumeWhenReadOrSetBeforeStart()
+    {
+        AudioSource read = null, set = null;
+        Host.AddScene("Menu", () =>
+        {
+            Scene(1, 1);
+            read = new GameObject("Read").AddComponent<AudioSource>();
+            read.volume = 0.8f;
+            read.gameObject.AddComponent<GameSoundAdjustor>().audioSource.loop = true;
+            set = new GameObject("Set").AddComponent<AudioSource>();
+            set.gameObject.AddComponent<GameSoundAdjustor>().originalVol = 0.5f;
+            new GameObject("NoSource").AddComponent<GameSoundAdjustor>();
+        });
+        Host.LoadLevel("Menu");
+        Host.Frame();
+        Assert.Equal(0.8f, read.volume, 4);
+        Assert.Equal(0.5f, set.volume, 4);
     }
 
     [Fact]
