@@ -412,6 +412,8 @@ namespace GameStuff
 
 		protected void RestartFinal()
 		{
+			restartInternalReady = false;
+
 			OnRestart();
 
 			if (internalRestart)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Buttons2D;
 using GameLevels;
 using GameStuff;
@@ -105,5 +106,25 @@ public class LevelsModeTests : HostTest
         Assert.True(second.unlocked);
         Assert.False(second.completed);
         Assert.Equal(3, second.played);
+    }
+
+    [Fact]
+    public void ARestartLeftToTheSceneMarksTheLevelsPlayStartOnce()
+    {
+        AddScenes();
+        Host.LoadLevel("menu");
+        Host.Frame();
+        Player.Click("Play");
+        Host.Frame();
+        BaseGame game = BaseGame.baseGame;
+        game.internalRestart = false;
+        game.StartGame();
+        game.RestartGame();
+        // The play is marked as started at the restart, not again on each frame until the next start.
+        Host.Frames(50);
+        game.StartGame();
+        game.Victory();
+        List<LevelPlaythrough> plays = LevelManager.manager.currentLevel.playThroughs;
+        Assert.Equal(1.0, plays[plays.Count - 1].gameTime, 1);
     }
 }
