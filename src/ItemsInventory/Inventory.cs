@@ -378,8 +378,8 @@ namespace ItemsInventory
 				onInventoryChange();
 			}
 
-			//return success after removing items
-			if (amount == 0)
+			//return success after removing items (a negative amount removed all of them)
+			if (amount <= 0)
 			{
 				return true;
 			}
@@ -412,6 +412,12 @@ namespace ItemsInventory
 
 			//auto remove empty slots
 			CheckRemoveSlot(slot);
+
+			//call delegate
+			if (remove > 0 && onInventoryChange != null)
+			{
+				onInventoryChange();
+			}
 
 			return result;
 		}	

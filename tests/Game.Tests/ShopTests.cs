@@ -150,10 +150,13 @@ public class ShopTests : HostTest
         Host.Frames(2);
         Assert.False(info.enabled);
 
+        int changes = 0;
+        shop.shopInventory.onInventoryChange = () => changes++;
         Player.Click("Slot" + p);
         Assert.Equal(7, PlayerData.playerData.money);
         Assert.Equal(1, Bag.FindItemSlotMatching(potion).count);
         Assert.Equal("sold|||0|1", Shown(p));
+        Assert.Equal(1, changes);
         // The bomb is affordable at 6, but the bag's one slot is taken: nothing changes.
         Player.Click("Slot" + b);
         Assert.Equal(7, PlayerData.playerData.money);
@@ -191,5 +194,7 @@ public class ShopTests : HostTest
         Player.Click("Slot" + b);
         Assert.Equal(3, PlayerData.playerData.money);
         Assert.Equal(1, shop.shopInventory.GetItemSlot(b).count);
+        // Removing all of an item reports success.
+        Assert.True(Bag.RemoveItem(bomb));
     }
 }
