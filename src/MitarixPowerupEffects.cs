@@ -35,6 +35,8 @@ public class MitarixPowerupEffects : MonoBehaviour
     {
         // If the renderer is inactive (because it only fades out after picking up an item), reveal it.
         this.fadeEdgeEffect.enabled = true;
+        // A fade-out still counting down would hide the new edge.
+        this.fadeEdgeOutTimer = 0;
 
         // Set new color.
         this.fadeEdgeEffect.color = color;

@@ -8,7 +8,7 @@ public class XonDiagonalMotion : XonEnemy
 	/// <summary>
 	/// Step length of a unit diagonal; dividing speed by it keeps overall speed at speed.
 	/// </summary>
-	public const float diagonalStep = 1.4141214f; // sqrt(1^2 + 1^2)
+	public const float diagonalStep = 1.4142136f; // sqrt(1^2 + 1^2)
 	public float initialSpawnTime;
 	public float speed;
 

@@ -57,7 +57,15 @@ public class XonPlayer : MonoBehaviour
 		{
 			dead = true;
 			motion.EndMotion();
-			EndSuperMode();
+			// Either call starts the death animation; only a super mode that runs plays its end sound.
+			if(superMode)
+			{
+				EndSuperMode();
+			}
+			else
+			{
+				visuals.UpdateVisuals();
+			}
 			if(deathSound != null)
 			{
 				deathSound.Play();

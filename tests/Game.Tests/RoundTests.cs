@@ -38,6 +38,12 @@ public class RoundTests : HostTest
         SpriteRenderer edge = Host.Find("FadeEdge").GetComponent<SpriteRenderer>();
         Assert.Equal(0.4f, bouncer.speedMultiplier);
         Assert.True(edge.enabled);
+        // A second one picked while the edge fades out keeps the edge for its own time.
+        Host.Frames(250);
+        spawner.SpawnPowerup();
+        PickUp();
+        Host.Frames(100);
+        Assert.True(edge.enabled);
         Host.Frames(300);
         Assert.Equal(1f, bouncer.speedMultiplier);
         Assert.False(edge.enabled);
@@ -51,7 +57,7 @@ public class RoundTests : HostTest
         Host.Frames(2);
         Assert.True(bouncer.dead);
         Assert.False(XonGame.player.isDead);
-        Assert.Equal(250, XonGame.game.score);
+        Assert.Equal(300, XonGame.game.score);
 
         // Left where it spawned, a power-up goes when its 10 s are up.
         spawner.SpawnPowerup();
