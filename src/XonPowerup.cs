@@ -45,7 +45,7 @@ public class XonPowerup : MonoBehaviour {
             // so it is hidden; 0.4 s left hits i=2, so it is shown.
             for (int i = 0; i < 12; i++)
             {
-                float f = (float)i / 4f;
+                float f = i / 4f;
 
                 if (lifeTimeRemaining < f)
                 {

@@ -37,7 +37,7 @@ public class XonRoomFiller : MonoBehaviour
 				spot.SetTile(fillTile);
 				avgPos += new Vector3(spot.x, spot.y, 0);
 			}
-			avgPos /= (float)room.Count;
+			avgPos /= room.Count;
 			// The score grows faster than the room size. Example: 16 tiles gives sqrt 4 - 1 = 3,
 			// 1.1^3 = 1.331, and 10 * 16 * 1.331 = 212.
 			float sqrBased = Mathf.Sqrt(room.Count) - 1;
