@@ -285,7 +285,7 @@ public class XonDiagonalMotion : XonEnemy
                         break;
                 }
 
-                // Only the corner tile is bumped when it was the sole hit; otherwise both axis
+                // The corner tile alone is bumped whenever it was hit; otherwise both axis
                 // tiles are.
                 if (diagCheck != null) // hit a block corner? ... from a placement concern, check anyway
                     CheckBumpTile(diagCheck);
