@@ -41,8 +41,8 @@ public class XonLevelStarter : MonoBehaviour {
                     return;
                 }
 
-                // The key check still runs in a frame where the delay reaches zero, since the
-                // delay is only tested at the top.
+                // Keys are first checked the frame after the delay runs out, since the delay is
+                // only tested at the top.
                 foreach (KeyCode checkKey in checkKeys)
                 {
                     if (Input.GetKeyDown(checkKey))
@@ -57,7 +57,7 @@ public class XonLevelStarter : MonoBehaviour {
 
     protected void GoStartLevel()
     {
-        // done blocks a second start from a click and a key arriving in the same frame.
+        // done keeps the level from being started twice.
         if (!done)
         {
             done = true;
