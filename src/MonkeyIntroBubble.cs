@@ -47,10 +47,10 @@ public class MonkeyIntroBubble : MonoBehaviour
         {
             angleTime += Time.fixedDeltaTime * swingFrequency;
 
-            float the = Mathf.Sin(angleTime) * swingStrength;
+            float angle = Mathf.Sin(angleTime) * swingStrength;
 
             // Overwrites the whole local rotation, so X and Y are always zero.
-            myTransform.localEulerAngles = new Vector3(0, 0, the);
+            myTransform.localEulerAngles = new Vector3(0, 0, angle);
         }
     }
 }
