@@ -44,7 +44,7 @@ public class MitarixPowerupEffects : MonoBehaviour
         this.fadeEdgeStartAlpha = color.a;
 
         // Resize the fade edge depending on screen resolution.
-        Vector2 multiplier = new Vector2((float)Screen.width / expectedResolution.x, (float)Screen.height / expectedResolution.y);
+        Vector2 multiplier = new Vector2(Screen.width / expectedResolution.x, Screen.height / expectedResolution.y);
         // Unlike the flash, the scale is set straight to the ratio, not multiplied by the original
         // size. 1280x720 against 1920x1080 gives 0.667.
         Vector3 localScale = fadeEdgeEffect.transform.localScale;
@@ -76,7 +76,7 @@ public class MitarixPowerupEffects : MonoBehaviour
         this.flashTimer = flashTime;
 
         // Resize the flash depending on screen resolution.
-        Vector2 multiplier = new Vector2((float)Screen.width / expectedResolution.x, (float)Screen.height / expectedResolution.y);
+        Vector2 multiplier = new Vector2(Screen.width / expectedResolution.x, Screen.height / expectedResolution.y);
         Vector3 localScale = flashEffect.transform.localScale;
         localScale.x = originalFlashSize.x * multiplier.x;
         localScale.y = originalFlashSize.y * multiplier.y;
