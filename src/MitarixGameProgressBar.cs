@@ -12,10 +12,9 @@ public class MitarixGameProgressBar : SRL_ProgressBar_Color
     protected override void ChangeSegmentVisuals(int i, SRL_ProgressBarSegment segment)
     {
         // Get the level.
-        Level level = LevelManager.manager.GetLevel(i);
         // Every level must be an XonLevel, and every segment a MitarixGameProgressSegment. Gold
         // segments skip the base colouring.
-        XonLevel xonLevel = (XonLevel)level;
+        XonLevel xonLevel = (XonLevel)LevelManager.manager.GetLevel(i);
 
         // Gold?
         if (xonLevel.goldAchieved)
