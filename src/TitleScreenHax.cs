@@ -6,7 +6,7 @@ public class TitleScreenHax : MonoBehaviour
     // Fields.
     public GameObject disableButton;
 
-    protected bool YES;
+    protected bool isMobile;
 
     public float stayTime;
     public Activation onTimer;
@@ -15,9 +15,9 @@ public class TitleScreenHax : MonoBehaviour
     void Start()
     {
         // Only on mobile is the button hidden and the timer run.
-        YES = (GameUtility.GetPlatform() == PlatformType.Mobile);
+        isMobile = (GameUtility.GetPlatform() == PlatformType.Mobile);
 
-        if (YES)
+        if (isMobile)
         {
             disableButton.SetActive(false);
         }
@@ -26,7 +26,7 @@ public class TitleScreenHax : MonoBehaviour
     // Timer.
     void Update()
     {
-        if (YES && stayTime > 0)
+        if (isMobile && stayTime > 0)
         {
             stayTime -= Time.deltaTime;
 
