@@ -414,10 +414,10 @@ public class TelroNorGame : MonoBehaviour {
 		Application.ExternalEval("if( typeof isDorvitec === 'function' ) { document.getElementsByTagName('embed')[0].SendMessage('" + gameObject.name + "', 'SetDorvitec', isDorvitec().toString()); } else { document.getElementsByTagName('embed')[0].SendMessage('" + gameObject.name + "', 'SetDorvitec', 'false'); }");
 	}
 	
-	public void SetDorvitec(string isExternal)
+	public void SetDorvitec(string isDorvitec)
 	{
 		// Convert.ToBoolean accepts only "true" or "false" in any case and throws otherwise. A
 		// true answer means this is not an external site.
-		ExternalSite = !System.Convert.ToBoolean(isExternal);
+		ExternalSite = !System.Convert.ToBoolean(isDorvitec);
 	}
 }
