@@ -64,7 +64,7 @@ public class SpriteText : MonoBehaviour {
 		// Start off by clearing any children.
 		textSprites = new List<SpriteRenderer>();
 		// i never advances. Child 0 is destroyed on each pass until childCount reaches zero.
-		for(int i = 0; i < transform.childCount; --i, ++i) {
+		for(int i = 0; i < transform.childCount; ) {
 			DestroyImmediate(transform.GetChild(i).gameObject);
 		}
 
