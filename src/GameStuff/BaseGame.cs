@@ -552,7 +552,7 @@ namespace GameStuff
 
 			// Truncated toward zero. For example, 3 points with a multiplier of 1.5 gives 4, and 1
 			// point with 0.5 gives 0.
-			add = (int)((float)add * scoreMultiplier);
+			add = (int)(add * scoreMultiplier);
 
 			_score += add;
 
