@@ -95,8 +95,8 @@ namespace GameStuff
 		protected virtual void EndGameVictory()
 		{
 			GameMode_ScoreRun mode = BaseMetaGame.GetGameModeType<GameMode_ScoreRun>();
-			// Runs after OnVictory, so it compares the mode's meta score with whatever high score
-			// is recorded at this point.
+			// Runs from onVictoryDelegate, before VictoryGameplay banks the score, so it compares the
+			// mode's meta score with the high score recorded before this win.
 			if (mode != null && mode.GetMetaScore(true) > BaseMetaGame.GetHighScore())
 			{
 				onHighscoreRecord.Activate();
