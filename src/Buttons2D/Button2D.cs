@@ -164,12 +164,12 @@ namespace Buttons2D {
             if(inputPrevented) { return; }
 
             // True when the button was not hovered before, which is when OnHover must fire.
-            bool previouslyHovered = hoveringOver <= 0;
+            bool notHoveredBefore = hoveringOver <= 0;
 
             hoveringOver = 2;
 
             // If previously not hovering, inform of hover over
-            if(previouslyHovered) {
+            if(notHoveredBefore) {
                 OnHover();
             }
         }
@@ -181,12 +181,12 @@ namespace Buttons2D {
             // An existing touch might be considered but doesn't need a new hover
             if(touchDown && t.fingerId != currentTouch.fingerId) { return; }
 
-            bool previouslyHovered = hoveringOver <= 0;
+            bool notHoveredBefore = hoveringOver <= 0;
 
             hoveringOver = 2;
 
             // If previously not hovering, inform of hover over
-            if(previouslyHovered) {
+            if(notHoveredBefore) {
                 OnHover();
             }
         }
