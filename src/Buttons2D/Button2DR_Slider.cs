@@ -50,7 +50,7 @@ namespace Buttons2D {
                         // A release off the button sends no OnLeftClickUp.
                         sliding = !Input.GetMouseButtonUp(0);
                         if(Button2DManager.manager.mousePos.Count > 0) {
-                            pointToCheck = (Vector3)Button2DManager.manager.mousePos[0];
+                            pointToCheck = Button2DManager.manager.mousePos[0];
                         }
                         break;
 
