@@ -49,7 +49,7 @@ namespace ItemsInventory {
                 string countKey = inventory.persistenceIdentifier + ":" + i + ":count";
                 int count = PlayerPrefs.GetInt(countKey);
 
-                //slot is null if successful or an item was left over
+                //slot is null if the item did not fit
                 Inventory.ItemSlot itemSlot = inventory.AddItemAt(newItemPrototype, i, count);
 
                 //if we added an item we might need to load the item
