@@ -6,7 +6,7 @@ namespace GooglePlayGames
     /// </summary>
     public class PluginVersion
     {
-        public const int VersionInt = 2321;
+        public const int VersionInt = 0x0911;
         public const string VersionString = "0.9.11";
         public const long MinGmsCoreVersionCode = 6111000L;
     }
