@@ -62,7 +62,7 @@ namespace Activators {
         }
 
         /// <summary>
-        /// Called once per exit or enter activation; Complete only runs when the last one reports
+        /// Called once for the start and once per counted exit or enter activation; Complete only runs when the last one reports
         /// back.
         /// </summary>
         public void OnDoneToggling(Activator activator) {
