@@ -53,7 +53,7 @@ namespace GameLevels
 				PlayerPrefs.SetInt(lp+"S", highscore.score);
 			}
 			
-			// A failed playthrough writes no completion and calls no Save, so its score is only
+			// A failure on a level not yet completed writes no completion and calls no Save, so its score is only
 			// flushed on a later Save.
 			if (level.completed)
 			{
