@@ -62,8 +62,8 @@ namespace Activators {
         }
 
         /// <summary>
-        /// Called once for the start and once per counted exit or enter activation; Complete only runs when the last one reports
-        /// back.
+        /// Called once for the start and once per counted exit or enter activation; Complete only runs
+        /// when the last one reports back.
         /// </summary>
         public void OnDoneToggling(Activator activator) {
 

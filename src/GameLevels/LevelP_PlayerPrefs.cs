@@ -53,8 +53,8 @@ namespace GameLevels
 				PlayerPrefs.SetInt(lp+"S", highscore.score);
 			}
 			
-			// A failure on a level not yet completed writes no completion and calls no Save, so its score is only
-			// flushed on a later Save.
+			// A failure on a level not yet completed writes no completion and calls no Save, so its
+			// score is only flushed on a later Save.
 			if (level.completed)
 			{
 				PlayerPrefs.SetInt(lp+"C", 1);
